@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using System.Management.Infrastructure;
+using Microsoft.Management.Infrastructure;
 using Intel.PROSet;
 using Intel.PowerShell.Network;
 using Intel.PROSet.CommonInterface;

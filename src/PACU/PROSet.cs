@@ -59,9 +59,10 @@ namespace PACU
             //Set system name
             TestSystemLabel.Text = System.Environment.MachineName;
 
-            // Populate adapter list, select first item
+            // Populate adapter list, select first item, once the window exists: the worker's
+            // Invoke helpers need the form's handle.
             Thread myThread = new Thread(PopulateAdapterList);
-            myThread.Start();
+            this.Load += delegate { myThread.Start(); };
         }
 
         ~PROSet()
@@ -1111,7 +1112,7 @@ namespace PACU
             m_bANSTabLoaded = false;
 
             // Setting ACUTimerDisabled keeps the 4-second status refresh off.
-            if (false == Intel.PowerShell.Network.CommonCode.IsDebuggingEnabled(@"ACUTimerDisabled"))
+            if (false == Intel.PowerShell.Network.CommonCode.IsDebuggingEnabled(@"ACUTimerDisabled", 1))
             {
                 m_StatusUpdateTimer.Start();
                 m_StatusUpdateTimer.Enabled = true;
@@ -1739,29 +1740,29 @@ namespace PACU
 
         public delegate void SetControlEnableDelegate(Control control, bool isEnabled);
 
-        public static void SetControlEnabled(Control control, bool isEnabled)
+        public static void SetControlEnabled(Control control, bool enabled)
         {
             if (control.InvokeRequired)
             {
-                control.Invoke(new SetControlEnableDelegate(SetControlEnabled), new object[] { control, isEnabled });
+                control.Invoke(new SetControlEnableDelegate(SetControlEnabled), new object[] { control, enabled });
             }
             else
             {
-                control.Enabled = isEnabled;
+                control.Enabled = enabled;
             }
         }
 
         public delegate void SetControlVisibleDelegate(Control control, bool isVisible);
 
-        public static void SetControlVisible(Control control, bool isVisible)
+        public static void SetControlVisible(Control control, bool visible)
         {
             if (control.InvokeRequired)
             {
-                control.Invoke(new SetControlVisibleDelegate(SetControlVisible), new object[] { control, isVisible });
+                control.Invoke(new SetControlVisibleDelegate(SetControlVisible), new object[] { control, visible });
             }
             else
             {
-                control.Visible = isVisible;
+                control.Visible = visible;
             }
         }
 
