@@ -1,0 +1,89 @@
+// Test helpers: start the main form as Program does, pump its messages while its worker threads
+// run, and answer the message boxes the program shows.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Management.Infrastructure;
+using PACU;
+using Xunit;
+
+namespace PROSetACU.Tests
+{
+    static class Harness
+    {
+        /// <summary>Text of every message box shown, in order.</summary>
+        public static readonly List<string> Shown = new List<string>();
+        private static readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
+        private static readonly System.Threading.Timer Closer = new System.Threading.Timer(CloseMessageBoxes, null, 100, 100);
+
+        /// <summary>The next message boxes are answered with these; an unexpected one gets OK.</summary>
+        public static void Answer(params DialogResult[] answers)
+        {
+            lock (Answers) foreach (DialogResult answer in answers) Answers.Enqueue(answer);
+        }
+
+        private static void CloseMessageBoxes(object state)
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible && f.Tag == null).ToList())
+            {
+                box.Tag = "answered";
+                DialogResult answer;
+                lock (Answers) answer = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.OK;
+                string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                lock (Shown) Shown.Add(text);
+                box.BeginInvoke((MethodInvoker)delegate { box.DialogResult = answer; });
+            }
+        }
+
+        /// <summary>Shows a new main form, with a new host session, and waits for its first load.</summary>
+        public static PROSet Start()
+        {
+            lock (Shown) Shown.Clear();
+            lock (Answers) Answers.Clear();
+            PROSet form = new PROSet();
+            form.Show();
+            Pump(() => form.MiniportTreeView.SelectedNode != null && Idle(form));
+            return form;
+        }
+
+        /// <summary>No worker is busy: the tree is enabled again and the progress label is empty.</summary>
+        public static bool Idle(PROSet form)
+        {
+            return form.MiniportTreeView.Enabled && form.ProgressUpdateLabel.Text == "";
+        }
+
+        /// <summary>Processes window messages until the condition holds; fails after the timeout.</summary>
+        public static void Pump(Func<bool> until, int timeoutMs = 20000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (!until())
+            {
+                Assert.True(DateTime.Now < end, "timed out; message boxes: " + string.Join(" | ", Shown));
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Selects a tree node by its text and waits for its load.</summary>
+        public static void Select(PROSet form, string text)
+        {
+            TreeNode node = form.MiniportTreeView.Nodes.Find(text, true).First();
+            form.MiniportTreeView.SelectedNode = node;
+            Pump(() => form.MiniportNameLabel.Text == text && Idle(form));
+        }
+
+        public static object Value(CimInstance instance, string name)
+        {
+            return instance.CimInstanceProperties[name].Value;
+        }
+
+        /// <summary>The host's current copy of an instance, read through the program's own query object.</summary>
+        public static CimInstance Fresh(PROSet form, CimInstance instance)
+        {
+            return form.m_IntelNetQueryObject.GetUpdatedObject(instance);
+        }
+    }
+}
