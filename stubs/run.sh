@@ -10,4 +10,4 @@ exe="$top/src/bin/Release/net48/PROSetACU.exe"
 [ -e "$exe" ] || dotnet build "$top/src/PROSetACU.csproj" -c Release
 export LD_LIBRARY_PATH="$top/stubs/winapi/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_REGISTRY_PATH="$top/stubs/registry"
-if [ -n "${DISPLAY:-}" ]; then exec mono "$exe" "$@"; else exec xvfb-run -a -s "-screen 0 1600x1200x24" mono "$exe" "$@"; fi
+if [ -n "${DISPLAY:-}" ]; then exec mono "$exe" "$@"; else exec xvfb-run -a -s "-screen 0 1920x1200x24" mono "$exe" "$@"; fi

@@ -415,26 +415,43 @@ namespace Common
 
 
     // Custom collection for the ListView's items which raises an event when an item is removed.
+    // Reads and changes go to the owner's own rows, so this collection and ListView.Items are the
+    // same list on every runtime.
     public class CheckListViewItemCollection : System.Windows.Forms.ListView.ListViewItemCollection
     {
+        private readonly System.Windows.Forms.ListView m_owner;
+
         /// <summary>
         /// Initializes a new instance of the CheckListViewItemCollection.
         /// </summary>
         /// <param name="owner">The ListView that defines the base class.</param>
         public CheckListViewItemCollection(System.Windows.Forms.ListView owner)
             : base(owner)
-        { }
+        {
+            m_owner = owner;
+        }
+
+        private System.Windows.Forms.ListView.ListViewItemCollection Rows { get { return m_owner.Items; } }
+
+        public new int Count { get { return Rows.Count; } }
+        public override ListViewItem this[int index] { get { return Rows[index]; } set { Rows[index] = value; } }
+        public override ListViewItem this[string key] { get { return Rows[key]; } }
+        public override ListViewItem Add(ListViewItem value) { return Rows.Add(value); }
+        public override void Clear() { Rows.Clear(); }
+        public override void RemoveByKey(string key) { Rows.RemoveByKey(key); }
+        public new int IndexOf(ListViewItem item) { return Rows.IndexOf(item); }
+        public new IEnumerator GetEnumerator() { return Rows.GetEnumerator(); }
 
         public event EventHandler ItemRemoved;
 
         public override void RemoveAt(int index)
         {
-            base.RemoveAt(index);
+            Rows.RemoveAt(index);
             OnItemRemoved(EventArgs.Empty);
         }
         public override void Remove(ListViewItem item)
         {
-            base.Remove(item);
+            Rows.Remove(item);
             OnItemRemoved(EventArgs.Empty);
         }
         /// <summary>

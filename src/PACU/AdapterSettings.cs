@@ -178,6 +178,7 @@ namespace PACU
             PROSet.SetControlEnabled(ASUseDefault, true);
             PROSet.SetControlVisible(ASUseDefault, true);
             PROSet.SetControlVisible(ASDefaultValueLabel, true);
+            PROSet.SetControlVisible(CurrentValueLabel, true);
             PROSet.SetControlVisible(checkListView, false);
             PROSet.SetControlVisible(LLINumUpDown, false);
             PROSet.SetControlVisible(LLIPortAdd, false);

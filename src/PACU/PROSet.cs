@@ -62,7 +62,21 @@ namespace PACU
             // Populate adapter list, select first item, once the window exists: the worker's
             // Invoke helpers need the form's handle.
             Thread myThread = new Thread(PopulateAdapterList);
-            this.Load += delegate { myThread.Start(); };
+            this.Load += delegate { CreateHandles(this); myThread.Start(); };
+        }
+
+        /// <summary>
+        /// Makes the window of every control now, on the form's thread, hidden ones included.
+        /// Otherwise a worker that shows a hidden control makes its window on the worker's thread,
+        /// and under Mono every later Invoke on that control waits for the ended worker.
+        /// </summary>
+        private static void CreateHandles(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                IntPtr handle = child.Handle;
+                CreateHandles(child);
+            }
         }
 
         ~PROSet()
@@ -648,12 +662,14 @@ namespace PACU
                 // Adapter not present
                 if ((AdapterStateCheck(m_SelectedMiniport) & 1L) == 1L)
                 {
+                    TimerThreadCount--;
                     return;
                 }
 
                 if ((AdapterStateCheck(m_SelectedMiniport) & 4L) == 4L)
                 {
                     // Ignore this adapter
+                    TimerThreadCount--;
                     return;
                 }
 

@@ -189,7 +189,7 @@ namespace PACU
             {
                 ApplyAssignAdapterToTeam();
             }
-            else
+            else if (bIsMemberofTeam)
             {
                 string OriginalTeam = m_TeamMiniport.CimInstanceProperties["Team"].Value.ToString();
                 string Primary = m_PROSet.m_SelectedMiniport.CimInstanceProperties["OriginalDisplayName"].Value.ToString();
@@ -325,7 +325,7 @@ namespace PACU
             TraceObj trace = new TraceObj();
             bool bProcessedSuccessfully = false;
 
-            m_bDo_Refresh = false; // Keep track in order to not let UI update until both actions are done
+            m_bDo_Refresh = false; // Keep track in order to not let UI update until both actions are done; set back in finally
             bool bAdapterAssigned = false;
             string NewTeamString = TeamCombobox.Text;
             string strSelectedAdapter = m_PROSet.m_SelectedMiniport.CimInstanceProperties["OriginalDisplayName"].Value.ToString();
@@ -451,6 +451,7 @@ namespace PACU
             finally
             {
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
+                m_bDo_Refresh = true;
                 m_PROSet.ProgressBarFinished();
 
                 if (bAdapterAssigned)

@@ -67,6 +67,7 @@ namespace Microsoft.Management.Infrastructure
 
         private static string Text(object value)
         {
+            if (value is Array) return string.Join(",", ((Array)value).Cast<object>().Select(Text));
             return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 

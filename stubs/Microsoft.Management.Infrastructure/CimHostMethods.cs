@@ -618,7 +618,8 @@ namespace Microsoft.Management.Infrastructure
 
         private void OnModified(CimInstance before, CimInstance stored)
         {
-            if (stored.CimClass.IsA("IANet_AdapterSetting") || stored.CimClass.IsA("IANet_TeamSetting"))
+            if ((stored.CimClass.IsA("IANet_AdapterSetting") || stored.CimClass.IsA("IANet_TeamSetting"))
+                && Text(Value(before, "RegistryValue")) != Text(Value(stored, "RegistryValue")))
             {
                 ThrowOnStop(ValidateSetting(stored, Value(stored, "RegistryValue")));
                 SettingApplied(stored);

@@ -75,6 +75,26 @@ namespace PROSetACU.Tests
             Pump(() => form.MiniportNameLabel.Text == text && Idle(form));
         }
 
+        /// <summary>A private field of one of the program's controls.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        /// <summary>Runs a private event handler or method of one of the program's controls.</summary>
+        public static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        /// <summary>Picks a setting in the Adapter Settings list and waits for its editor.</summary>
+        public static CimInstance SelectSetting(PROSet form, string displayName)
+        {
+            form.adapterSettings.ASList.SelectedItem = displayName;
+            Application.DoEvents();
+            return form.m_AdapterSettingObjects.First(s => (string)Value(s, "DisplayName") == displayName);
+        }
+
         public static object Value(CimInstance instance, string name)
         {
             return instance.CimInstanceProperties[name].Value;

@@ -9,4 +9,4 @@ runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.co
 export LD_LIBRARY_PATH="$top/stubs/winapi/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_REGISTRY_PATH="$top/stubs/registry"
 cd "$top/tests/PROSetACU.Tests/bin/Release/net48"
-xvfb-run -a -s "-screen 0 1600x1200x24" mono "$runner" PROSetACU.Tests.dll -noshadow -parallel none "$@"
+xvfb-run -a -s "-screen 0 1920x1200x24" mono "$runner" PROSetACU.Tests.dll -noshadow -parallel none "$@"
