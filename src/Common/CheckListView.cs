@@ -417,7 +417,7 @@ namespace Common
     // Custom collection for the ListView's items which raises an event when an item is removed.
     // Reads and changes go to the owner's own rows, so this collection and ListView.Items are the
     // same list on every runtime.
-    public class CheckListViewItemCollection : System.Windows.Forms.ListView.ListViewItemCollection
+    public class CheckListViewItemCollection : System.Windows.Forms.ListView.ListViewItemCollection, IEnumerable
     {
         private readonly System.Windows.Forms.ListView m_owner;
 

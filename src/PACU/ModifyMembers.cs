@@ -172,6 +172,8 @@ namespace PACU
                     }
                 }
                 m_PROSet.ProgressBarRunning();
+                // Mono does not close a disabled form.
+                PROSet.SetControlEnabled(this, true);
                 this.Close();
                 // Recorded so the finally block does not re-enable controls on a form that is
                 // already closed.

@@ -182,6 +182,8 @@ namespace PACU
 				PROSet.SetControlEnabled(m_vlanPanel.VLANRemoveButton, false);
 				// Marks success so the finally block leaves the closed form's controls disabled.
 				b = true;
+				// Mono does not close a disabled form.
+				PROSet.SetControlEnabled(this, true);
 				Close();
 				if (bNeedReboot)
 				{

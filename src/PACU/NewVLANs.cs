@@ -172,6 +172,8 @@ namespace PACU
                 // Set before Close so the finally block does not re-enable controls on a closed
                 // form.
                 bEnabled = true;
+                // Mono does not close a disabled form.
+                PROSet.SetControlEnabled(this, true);
                 Close();
 
                 // The restart comes after the dialog has closed, and only when validation asked

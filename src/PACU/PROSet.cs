@@ -2071,6 +2071,9 @@ namespace PACU
             }
             else
             {
+                // Without a selection, removing the nodes selects none of them on the way (Mono
+                // selects the next node when the selected one is removed).
+                treeview.SelectedNode = null;
                 treeview.Nodes.Clear();
             }
         }

@@ -269,6 +269,8 @@ namespace PACU
                         // exception leaves the flag false, so the finally block re-enables the
                         // wizard and keeps it open.
                         bCreateTeamSucceeded = true;
+                        // Mono does not close a disabled form.
+                        PROSet.SetControlEnabled(this, true);
                         Close();
                         m_PROSet.ProgressUpdate("Loading...");
                         // The new team's name is given to m_PROSet before the adapter list is

@@ -95,6 +95,48 @@ namespace PROSetACU.Tests
             return form.m_AdapterSettingObjects.First(s => (string)Value(s, "DisplayName") == displayName);
         }
 
+        /// <summary>
+        /// Runs an action that opens a modal dialog of type T, and drives the dialog once it shows,
+        /// from within its modal loop; the dialog is closed afterwards if the drive left it open.
+        /// </summary>
+        public static void Modal<T>(Action open, Action<T> drive) where T : Form
+        {
+            Exception failure = null;
+            bool driven = false;
+            // The timer keeps ticking after the drive: its messages wake the modal loop so that
+            // it sees the dialog closed.
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null || driven) return;
+                driven = true;
+                try { drive(dialog); }
+                catch (Exception e) { failure = e; }
+                if (!dialog.IsDisposed && dialog.Visible) dialog.Close();
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            if (failure != null) throw new Exception("in the dialog", failure);
+        }
+
+        /// <summary>Opens the Teaming/VLANs tab of the selected adapter and waits for its load.</summary>
+        public static void OpenTeamingTab(PROSet form)
+        {
+            Call(form, "ANSTab_Click", null, EventArgs.Empty);
+            Pump(() => Field<ComboBox>(form.teaming, "TeamCombobox").Items.Count > 0 && Idle(form));
+        }
+
+        /// <summary>Makes a team through the program's query object and reloads the tree on it.</summary>
+        public static void MakeTeam(PROSet form, string name, params string[] members)
+        {
+            form.m_IntelNetQueryObject.CreateTeam(members.Select(m => form.m_AdapterObjects.First(a => (string)Value(a, "Name") == m)).ToArray(), "AdapterFaultTolerance", name);
+            form.m_strSelectedMiniport = name;
+            form.RefreshAdapterList();
+            Pump(() => form.MiniportNameLabel.Text == name && form.TeamInfo.Visible && Idle(form));
+        }
+
         public static object Value(CimInstance instance, string name)
         {
             return instance.CimInstanceProperties[name].Value;
