@@ -1956,7 +1956,8 @@ namespace PACU
                 // it throws.
                 TreeNode[] nodeArray = treeview.Nodes.Find(Name, true);
 
-                treeview.Nodes.Remove(nodeArray[0]);
+                // Removed from its own parent's collection: the node may be a team member.
+                nodeArray[0].Remove();
             }
         }
 

@@ -752,7 +752,6 @@ namespace PACU
                     // no parent team.
                     m_PROSet.m_strSelectedMiniport = strSelectedAdapter;
                     m_PROSet.m_strParentSelectedAdapter = null;
-                    m_PROSet.RefreshAdapterList(false);
                 }
 
                 // If a reboot is required set m_bTeamingConfigurationRebootRequired true
@@ -775,7 +774,8 @@ namespace PACU
             finally
             {
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
-                // Progress is finished and restarted only when the list is being refreshed.
+                // Progress is finished and restarted only when the list is being refreshed. The
+                // refresh starts after the restart, so its own finish is the last one.
                 if (m_bDo_Refresh)
                 {
                     m_PROSet.ProgressBarFinished();
@@ -783,6 +783,7 @@ namespace PACU
                     {
                         m_PROSet.ProgressBarStart(0);
                         m_PROSet.ProgressUpdate("Loading...");
+                        m_PROSet.RefreshAdapterList(false);
                     }
                 }
             }

@@ -336,7 +336,7 @@ namespace Microsoft.Management.Infrastructure
                     Message(messages, Stop, InvalidValue, DisplayName(adapter) + " does not support the team mode " + mode + ".");
                 if (Convert.ToUInt32(Value(adapter, "DeviceStatus")) == 0)
                     Message(messages, Information, NoProtocolsOnDisabledAdapter, DisplayName(adapter) + " is disabled; it has no protocols bound until it is enabled.");
-                if (current != team && VlansOf((string)Value(adapter, "DeviceID")).Any() && vlanCode != 0)
+                if (current == null && VlansOf((string)Value(adapter, "DeviceID")).Any() && vlanCode != 0)
                     Message(messages, Question, vlanCode, DisplayName(adapter) + " has VLANs. They will be moved to the team.\n\nDo you want to keep these VLANs?", YesNo);
             }
             return messages;

@@ -124,6 +124,7 @@ namespace PROSetACU.Tests
         /// <summary>Opens the Teaming/VLANs tab of the selected adapter and waits for its load.</summary>
         public static void OpenTeamingTab(PROSet form)
         {
+            Field<ComboBox>(form.teaming, "TeamCombobox").Items.Clear();
             Call(form, "ANSTab_Click", null, EventArgs.Empty);
             Pump(() => Field<ComboBox>(form.teaming, "TeamCombobox").Items.Count > 0 && Idle(form));
         }
