@@ -44,6 +44,12 @@ namespace PROSetACU.Tests
             lock (Shown) Shown.Clear();
             lock (Answers) Answers.Clear();
             PROSet form = new PROSet();
+            // A closed form's status timer must not tick into the next test.
+            form.Disposed += delegate
+            {
+                form.m_StatusUpdateTimer.Stop();
+                form.m_StatusUpdateTimer.Enabled = false;
+            };
             form.Show();
             Pump(() => form.MiniportTreeView.SelectedNode != null && Idle(form));
             return form;
