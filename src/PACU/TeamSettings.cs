@@ -573,6 +573,8 @@ namespace PACU
             teamSettingConnectionMonitoring.Location = new Point(0, 0);
             teamSettingConnectionMonitoring.Name = "teamSettingConnectionMonitoring";
             teamSettingConnectionMonitoring.Visible = false;
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             BackColor = Color.WhiteSmoke;
             BorderStyle = BorderStyle.FixedSingle;
             Controls.Add(TSBody);
