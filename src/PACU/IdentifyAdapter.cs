@@ -159,9 +159,9 @@ namespace PACU
         {
             if (IABlinkButton.Text == "Stop Blinking")
             {
-                IABlinkButton.BackColor = Color.FromArgb(0xff, 0x00, 0xae, 0xef);
+                PROSet.SetControlBackColor(IABlinkButton, Color.FromArgb(0xff, 0x00, 0xae, 0xef));
                 Thread.Sleep(500);
-                IABlinkButton.BackColor = Color.FromArgb(0xff, 0x00, 0x71, 0xc5);
+                PROSet.SetControlBackColor(IABlinkButton, Color.FromArgb(0xff, 0x00, 0x71, 0xc5));
             }
         }
 
