@@ -156,11 +156,12 @@ namespace Microsoft.Management.Infrastructure
         public string ServerName { get; private set; }
     }
 
-    public class CimProperty : INamed
+    /// <summary>A named value of a declared CIM type: setting Value converts to that type.</summary>
+    public abstract class CimTypedValue : INamed
     {
         private object m_value;
 
-        internal CimProperty(string name, CimType type, CimFlags flags, object value)
+        internal CimTypedValue(string name, CimType type, CimFlags flags, object value)
         {
             Name = name;
             CimType = type;
@@ -175,6 +176,12 @@ namespace Microsoft.Management.Infrastructure
             get { return m_value; }
             set { m_value = CimConvert.To(value, CimType); }
         }
+    }
+
+    public class CimProperty : CimTypedValue
+    {
+        internal CimProperty(string name, CimType type, CimFlags flags, object value) : base(name, type, flags, value) { }
+
         public static CimProperty Create(string name, object value, CimFlags flags)
         {
             return new CimProperty(name, CimConvert.Infer(value), flags, value);
@@ -220,25 +227,10 @@ namespace Microsoft.Management.Infrastructure
         }
     }
 
-    public class CimMethodParameter : INamed
+    public class CimMethodParameter : CimTypedValue
     {
-        private object m_value;
+        internal CimMethodParameter(string name, object value, CimType type, CimFlags flags) : base(name, type, flags, value) { }
 
-        internal CimMethodParameter(string name, object value, CimType type, CimFlags flags)
-        {
-            Name = name;
-            CimType = type;
-            Flags = flags;
-            Value = value;
-        }
-        public string Name { get; private set; }
-        public CimType CimType { get; private set; }
-        public CimFlags Flags { get; private set; }
-        public object Value
-        {
-            get { return m_value; }
-            set { m_value = CimConvert.To(value, CimType); }
-        }
         public static CimMethodParameter Create(string name, object value, CimFlags flags)
         {
             return new CimMethodParameter(name, value, CimConvert.Infer(value), flags);

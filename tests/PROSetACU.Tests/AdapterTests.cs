@@ -13,7 +13,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void StatusTimerShowsASpeedChangeOfTheHost()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 CimInstance adapter = form.m_SelectedMiniport;
                 adapter.CimInstanceProperties["SpeedString"].Value = "1 Gbps";
@@ -25,7 +25,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void ApplyStoresAnIntegerSettingAndDiscardRestoresTheStoredValue()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 CimInstance buffers = Harness.SelectSetting(form, "Receive Buffers");
                 form.adapterSettings.ASnumUpDown.Value = 1024;
@@ -45,7 +45,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void HostMessagesStopAskAndInform()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 // A value outside the range is stopped and stays queued.
                 CimInstance rate = Harness.SelectSetting(form, "Interrupt Moderation Rate");
@@ -74,7 +74,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void QuestionAnsweredNoKeepsTheSettingUnapplied()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.SelectSetting(form, "Speed & Duplex");
                 form.adapterSettings.AScomboBox.SelectedItem = "100 Mbps Full Duplex";
@@ -89,7 +89,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void SettingDependenciesLockTheirEditors()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.SelectSetting(form, "Virtual Functions");
                 Assert.False(form.adapterSettings.ASnumUpDown.Enabled);
@@ -122,7 +122,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void LowLatencyPortsAreAddedRemovedAndLimited()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 CimInstance ports = Harness.SelectSetting(form, "Low Latency Interrupts Ports");
                 Assert.True(Harness.Field<Label>(form.adapterSettings, "CurrentValueLabel").Visible == false);
@@ -154,7 +154,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void SwitchingAdaptersWithUnappliedChangesAsksFirst()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.SelectSetting(form, "Receive Buffers");
                 form.adapterSettings.ASnumUpDown.Value = 1024;
@@ -173,7 +173,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void DiagnosticsRunTheAdaptersTestsAndShowTheirResults()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Assert.True(form.diags.HWTestButton.Enabled && form.diags.CableTestsButton.Enabled && form.diags.ConnectionTestsButton.Enabled);
                 form.diags.HWTestButton.PerformClick();
@@ -194,9 +194,10 @@ namespace PROSetACU.Tests
         [Fact]
         public void IdentifyAdapterBlinksAndStops()
         {
-            using (var form = Harness.Start())
-            using (var identify = new IdentifyAdapter(form))
+            var form = Harness.Start();
             {
+                var identify = new IdentifyAdapter(form);
+                Harness.Dialogs.Add(identify);
                 identify.Show();
                 Button blink = Harness.Field<Button>(identify, "IABlinkButton");
                 blink.PerformClick();
@@ -214,14 +215,14 @@ namespace PROSetACU.Tests
                 form.m_IntelNetQueryObject.Session.ModifyInstance("root\\intelncs2", lowPower, null);
                 blink.PerformClick();
                 Harness.Pump(() => Harness.Shown.Any(t => t.Contains("low power mode")));
-                Assert.Equal("Start Blinking", blink.Text);
+                Assert.Equal((ushort)0, Harness.Value(Harness.Fresh(form, form.m_SelectedMiniport), "BlinkSeconds"));
             }
         }
 
         [Fact]
         public void DisabledAndRecoveringAdaptersShowTheErrorPanel()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 form.MiniportTreeView.SelectedNode = form.MiniportTreeView.Nodes["Ethernet Adapter 3"];
                 Harness.Pump(() => form.ErrorAdapter.Visible);

@@ -34,22 +34,41 @@ namespace PROSetACU.Tests
                 lock (Answers) answer = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.OK;
                 string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
                 lock (Shown) Shown.Add(text);
-                box.BeginInvoke((MethodInvoker)delegate { box.DialogResult = answer; });
+                // Without an owner, Mono's finalizer of the box does not lay out the owner, which
+                // may be finalized before it when the run ends.
+                box.BeginInvoke((MethodInvoker)delegate { box.Owner = null; box.DialogResult = answer; });
             }
         }
+
+        /// <summary>
+        /// The main forms of earlier tests: hidden, with their status timers stopped, and kept, as
+        /// the running program keeps its own (Mono finalizes the message boxes they own by laying
+        /// out the owner).
+        /// </summary>
+        private static readonly List<PROSet> Earlier = new List<PROSet>();
+
+        /// <summary>Dialogs the tests drove, kept for the same reason.</summary>
+        public static readonly List<Form> Dialogs = new List<Form>();
 
         /// <summary>Shows a new main form, with a new host session, and waits for its first load.</summary>
         public static PROSet Start()
         {
+            foreach (PROSet earlier in Earlier.Where(f => f.Visible))
+            {
+                // Whatever the last test left running finishes before the next test starts.
+                for (DateTime end = DateTime.Now.AddSeconds(3), settled = DateTime.Now.AddMilliseconds(500); DateTime.Now < end && !(DateTime.Now > settled && Idle(earlier));)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                earlier.m_StatusUpdateTimer.Stop();
+                earlier.m_StatusUpdateTimer.Enabled = false;
+                earlier.Hide();
+            }
             lock (Shown) Shown.Clear();
             lock (Answers) Answers.Clear();
             PROSet form = new PROSet();
-            // A closed form's status timer must not tick into the next test.
-            form.Disposed += delegate
-            {
-                form.m_StatusUpdateTimer.Stop();
-                form.m_StatusUpdateTimer.Enabled = false;
-            };
+            Earlier.Add(form);
             form.Show();
             Pump(() => form.MiniportTreeView.SelectedNode != null && Idle(form));
             return form;
@@ -117,9 +136,11 @@ namespace PROSetACU.Tests
                 T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 if (dialog == null || driven) return;
                 driven = true;
+                Dialogs.Add(dialog);
                 try { drive(dialog); }
                 catch (Exception e) { failure = e; }
                 if (!dialog.IsDisposed && dialog.Visible) dialog.Close();
+                dialog.Owner = null;
             };
             timer.Start();
             open();

@@ -9,7 +9,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void StartListsThePresentAdaptersAndShowsTheFirstOnesInformation()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Assert.Equal(new[] { "Ethernet Adapter 1", "Ethernet Adapter 2", "Ethernet Adapter 3" },
                              form.MiniportTreeView.Nodes.Cast<TreeNode>().Select(n => n.Text));

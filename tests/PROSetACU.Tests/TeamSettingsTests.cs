@@ -37,7 +37,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void PanelListsTheTeamsSettingsWithoutTheEditorsSubSettings()
         {
-            using (var form = StartWithTeam())
+            var form = StartWithTeam();
             {
                 string[] listed = form.teamSettings.TSList.Items.Cast<string>().ToArray();
                 Assert.Equal(new[] { "Activation Delay", "Check Time", "Connection Monitoring", "Probes", "Receive Load Balancing", "Team Description" }, listed);
@@ -52,7 +52,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void EnumIntegerAndStringSettingsApplyAndDiscard()
         {
-            using (var form = StartWithTeam())
+            var form = StartWithTeam();
             {
                 Pick(form, "Activation Delay");
                 form.teamSettings.TScomboBox.SelectedItem = "30 Seconds";
@@ -79,7 +79,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void AnEditBackToTheOriginalValueLeavesTheQueue()
         {
-            using (var form = StartWithTeam())
+            var form = StartWithTeam();
             {
                 Pick(form, "Receive Load Balancing");
                 form.teamSettings.TScomboBox.SelectedItem = "Disabled";
@@ -94,7 +94,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void ProbesSwitchOffPickATypeAndRetries()
         {
-            using (var form = StartWithTeam())
+            var form = StartWithTeam();
             {
                 Pick(form, "Probes");
                 TeamSettingProbe probe = form.teamSettings.teamSettingProbe;
@@ -127,7 +127,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void ConnectionMonitoringTakesAnIntervalAndTargetAddresses()
         {
-            using (var form = StartWithTeam())
+            var form = StartWithTeam();
             {
                 Pick(form, "Connection Monitoring");
                 TeamSettingConnectionMonitoring monitoring = form.teamSettings.teamSettingConnectionMonitoring;

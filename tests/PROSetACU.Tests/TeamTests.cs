@@ -17,7 +17,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void WizardRefusesABlankNameThenCreatesTheTeam()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.OpenTeamingTab(form);
                 Harness.Modal<TeamWizard>(() => form.teaming.CreateTeamButton.PerformClick(), wizard =>
@@ -50,7 +50,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void TeamInformationRenamesChangesModeAndPriorityOrDiscards()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1", "Ethernet Adapter 2");
                 var name = Harness.Field<TextBox>(form.TeamInfo, "TeamNameTextbox");
@@ -80,7 +80,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void ModifyMembersAddsAndRemovesMembers()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1");
                 Harness.Modal<ModifyMembers>(() => Harness.Call(form.teamMembers, "ModifyMembersButton_Click", null, EventArgs.Empty), dialog =>
@@ -119,7 +119,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void TeamingPanelAddsAnAdapterWhoseVlansAreDroppedOnNo()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1");
                 Harness.Select(form, "Ethernet Adapter 2");
@@ -137,7 +137,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void VlansOfAJoiningAdapterAreKeptOnYes()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1");
                 Harness.Modal<ModifyMembers>(() => Harness.Call(form.teamMembers, "ModifyMembersButton_Click", null, EventArgs.Empty), dialog =>
@@ -154,7 +154,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void TeamingPanelMovesAMemberSetsItsPriorityAndTakesItOut()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team B", "Ethernet Adapter 2");
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1", "Ethernet Adapter 3");
@@ -181,7 +181,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void UnteamedSelectionAppliesAdapterSettingsWithoutATeam()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 2");
                 Harness.Select(form, "Ethernet Adapter 1");
@@ -196,7 +196,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void RemovingTheLastMemberOrTheTeamRemovesTheTeam()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1");
                 Harness.Select(form, "Ethernet Adapter 1");
@@ -218,7 +218,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void WarningHelpersTakeOutTheMessagesOfOneCode()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 CimInstance team = form.m_IntelNetQueryObject.CreateTeam(new[] { Adapter(form, "Ethernet Adapter 1") }, "AdapterFaultTolerance", "Team A");
                 CimInstance adapter2 = Adapter(form, "Ethernet Adapter 2");
@@ -240,7 +240,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void SupportedTeamModesAreTheMembersCommonModesByDisplayName()
         {
-            using (var form = Harness.Start())
+            var form = Harness.Start();
             {
                 var modes = form.m_IntelNetQueryObject.GetListOfSupportedTeamModes(new[] { Adapter(form, "Ethernet Adapter 1"), Adapter(form, "Ethernet Adapter 2") });
                 Assert.Equal(new[] { "Adapter Fault Tolerance", "Adaptive Load Balancing", "IEEE 802.3ad Dynamic Link Aggregation", "Static Link Aggregation", "Switch Fault Tolerance" }, modes.Keys);

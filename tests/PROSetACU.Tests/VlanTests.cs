@@ -48,7 +48,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void AdapterAndTeamListTheirVlansAndAMemberShowsTheWarning()
         {
-            using (var form = StartOnAdapter2())
+            var form = StartOnAdapter2();
             {
                 Assert.Equal(new[] { "10 Storage" }, Rows(form));
                 Assert.False(Harness.Field<Label>(form.VLANs, "VLANWarningMessage").Visible);
@@ -71,7 +71,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void NewVlansTaggedUntaggedAndARangeButNotAnIdInUse()
         {
-            using (var form = StartOnAdapter2())
+            var form = StartOnAdapter2();
             {
                 Create(form, "10", "Again");
                 Assert.Equal("VLAN ID 10 is already in use.", Harness.Shown.Single());
@@ -87,7 +87,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void ModifyRenamesRenumbersAndMakesUntagged()
         {
-            using (var form = StartOnAdapter2())
+            var form = StartOnAdapter2();
             {
                 Check(form, "10");
                 Harness.Modal<ModifyVLAN>(() => form.VLANs.VLANModifyButton.PerformClick(), dialog =>
@@ -112,7 +112,7 @@ namespace PROSetACU.Tests
         [Fact]
         public void RemoveTakesTheCheckedVlansAfterConfirmation()
         {
-            using (var form = StartOnAdapter2())
+            var form = StartOnAdapter2();
             {
                 Create(form, "20", "Backup");
                 Check(form, "10");
