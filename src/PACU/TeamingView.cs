@@ -302,7 +302,12 @@ namespace PACU
             finally
             {
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
-                m_PROSet.ProgressBarFinished();
+                // After an assignment the load of the reselected node finishes the progress: the
+                // tree enabled with nothing selected selects its first node and starts a second load.
+                if (!bAdapterAssigned)
+                {
+                    m_PROSet.ProgressBarFinished();
+                }
 
                 // The tree is rebuilt only once CreateTeamMember has returned. After a successful
                 // assignment the tree and tabs panel are left disabled.
@@ -452,7 +457,11 @@ namespace PACU
             {
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
                 m_bDo_Refresh = true;
-                m_PROSet.ProgressBarFinished();
+                // As in ApplyAssignAdapterToTeam, the reselected node's load finishes the progress.
+                if (!bAdapterAssigned)
+                {
+                    m_PROSet.ProgressBarFinished();
+                }
 
                 if (bAdapterAssigned)
                 {
