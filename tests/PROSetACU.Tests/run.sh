@@ -5,7 +5,7 @@ set -e
 top=$(cd "$(dirname "$0")/../.." && pwd)
 bash "$top/stubs/winapi/build.sh"
 dotnet build "$top/tests/PROSetACU.Tests/PROSetACU.Tests.csproj" -c Release
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export LD_LIBRARY_PATH="$top/stubs/winapi/lib${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_REGISTRY_PATH="$top/stubs/registry"
 cd "$top/tests/PROSetACU.Tests/bin/Release/net48"
