@@ -164,10 +164,12 @@ namespace PACU
                 PROSet.SetControlVisible(editor, false);
                 PROSet.SetControlEnabled(editor, writable);
             }
+            // The probe and connection monitoring editors show their own values and defaults.
+            bool ownEditor = Keyword(setting) == ProbesKeyword || Keyword(setting) == ConnMonKeyword;
             PROSet.ClearCombobox(TScomboBox);
-            PROSet.SetControlVisible(CurrentValueLabel, true);
-            PROSet.SetControlVisible(TSDefaultValueLabel, true);
-            PROSet.SetControlVisible(TSUseDefault, writable);
+            PROSet.SetControlVisible(CurrentValueLabel, !ownEditor);
+            PROSet.SetControlVisible(TSDefaultValueLabel, !ownEditor);
+            PROSet.SetControlVisible(TSUseDefault, writable && !ownEditor);
             PROSet.SetControlEnabled(TSUseDefault, writable);
             PROSet.ModifyControlLabel(TSDefaultValue, StringedDefaultValue(setting));
 
@@ -220,9 +222,6 @@ namespace PACU
             CimInstance packetType = FindSetting("ProbePacketType");
             CimInstance retries = FindSetting("MaxNumProbeRetry");
             ComboBox combobox = teamSettingProbe.ProbesCombobox;
-            PROSet.SetControlVisible(CurrentValueLabel, false);
-            PROSet.SetControlVisible(TSDefaultValueLabel, false);
-            PROSet.SetControlVisible(TSUseDefault, false);
             PROSet.ClearCombobox(combobox);
 
             string current = null;
@@ -262,9 +261,6 @@ namespace PACU
         private void ShowConnectionMonitoringEditor(CimInstance connMon)
         {
             TeamSettingConnectionMonitoring editor = teamSettingConnectionMonitoring;
-            PROSet.SetControlVisible(CurrentValueLabel, false);
-            PROSet.SetControlVisible(TSDefaultValueLabel, false);
-            PROSet.SetControlVisible(TSUseDefault, false);
             m_PROSet.UpdateForSettingInt(FindSetting("ConnMonInterval"), editor.CMNumericUpDown, editor.CMModifyTargetIPsButton);
             PROSet.ClearListbox(editor.CMListbox);
             foreach (string address in (string[])FindSetting("ConnMonClients").CimInstanceProperties["RegistryValue"].Value)

@@ -105,16 +105,14 @@ namespace Microsoft.Management.Infrastructure
 
     public class CimPropertyDeclaration : INamed
     {
-        internal CimPropertyDeclaration(string name, CimType type, string referenceClass, IEnumerable<string> qualifiers)
+        internal CimPropertyDeclaration(string name, CimType type, IEnumerable<string> qualifiers)
         {
             Name = name;
             CimType = type;
-            ReferenceClassName = referenceClass;
             Qualifiers = new CimReadOnlyKeyedCollection<CimQualifier>(qualifiers.Select(q => new CimQualifier(q)));
         }
         public string Name { get; private set; }
         public CimType CimType { get; private set; }
-        public string ReferenceClassName { get; private set; }
         public CimReadOnlyKeyedCollection<CimQualifier> Qualifiers { get; private set; }
         internal bool IsKey { get { return Qualifiers["key"] != null; } }
     }

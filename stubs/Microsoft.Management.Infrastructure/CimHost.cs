@@ -357,7 +357,7 @@ namespace Microsoft.Management.Infrastructure
                             type = type - CimType.Boolean + CimType.BooleanArray;
                         }
                         Expect(tokens, ";");
-                        properties.Add(new CimPropertyDeclaration(propertyName, type, isReference ? typeName : null, qualifiers));
+                        properties.Add(new CimPropertyDeclaration(propertyName, type, qualifiers));
                     }
                     Expect(tokens, ";");
                     m_classes[name] = new CimClass(name, superClass, properties);

@@ -284,6 +284,11 @@ namespace Microsoft.Management.Infrastructure
             return Instances("IANet_TeamedMemberAdapter").Where(m => Refers(Value(m, "GroupComponent"), team)).ToList();
         }
 
+        private List<CimInstance> MemberAdapters(CimInstance team)
+        {
+            return Members(team).Select(m => Get((CimInstance)Value(m, "PartComponent"))).ToList();
+        }
+
         private CimInstance TeamOf(CimInstance adapter)
         {
             CimInstance member = Instances("IANet_TeamedMemberAdapter").FirstOrDefault(m => Refers(Value(m, "PartComponent"), adapter));
@@ -316,11 +321,12 @@ namespace Microsoft.Management.Infrastructure
 
         /// <summary>
         /// Checks a set of adapters for a team: at least one, at most eight, each able to team and
-        /// supporting the mode; disabled adapters and adapters with VLANs are reported.
+        /// supporting the mode, and none in another team unless it may be leaving it; disabled
+        /// adapters and adapters with VLANs are reported.
         /// </summary>
-        private List<CimInstance> ValidateMembers(List<CimInstance> adapters, string mode, CimInstance team, uint vlanCode, List<CimInstance> messages = null)
+        private List<CimInstance> ValidateMembers(List<CimInstance> adapters, string mode, CimInstance team, uint vlanCode, bool mayLeaveOtherTeam = false)
         {
-            messages = messages ?? new List<CimInstance>();
+            List<CimInstance> messages = new List<CimInstance>();
             if (adapters.Count == 0)
                 Message(messages, Stop, InvalidValue, "A team needs at least one adapter.");
             else if (adapters.Count > MaxTeamMembers)
@@ -330,7 +336,7 @@ namespace Microsoft.Management.Infrastructure
                 CimInstance current = TeamOf(adapter);
                 if (!((ushort[])Value(adapter, "Capabilities")).Contains((ushort)TeamingCapability))
                     Message(messages, Stop, InvalidValue, DisplayName(adapter) + " does not support teaming.");
-                else if (current != null && current != team)
+                else if (current != null && current != team && !mayLeaveOtherTeam)
                     Message(messages, Stop, InvalidValue, DisplayName(adapter) + " is already a member of " + Value(current, "Team") + ".");
                 else if (mode != null && !((uint[])Value(adapter, "SupportedTeamModes")).Contains((uint)ModeNumber(mode)))
                     Message(messages, Stop, InvalidValue, DisplayName(adapter) + " does not support the team mode " + mode + ".");
@@ -396,23 +402,21 @@ namespace Microsoft.Management.Infrastructure
             switch (name)
             {
                 case "validateaddadaptersex":
-                    List<CimInstance> added = References(In(parameters, "Adapters")).ToList();
-                    List<CimInstance> messages = ValidateMembers(added, (string)In(parameters, "TeamMode"), null, VlansAssignedToAdapter);
-                    messages.RemoveAll(m => (uint)Value(m, "MessageAction") == Stop && ((string)Value(m, "MessageText")).Contains("already a member"));
-                    if (Members(team).Count() + added.Count > MaxTeamMembers)
-                        Message(messages, Stop, InvalidValue, "A team can have no more than " + MaxTeamMembers + " adapters.");
-                    if (VlansOf((string)Value(team, "Name")).Any())
-                        Message(messages, Information, VlansMoving, "The team's VLANs lose connectivity momentarily while its members change.");
-                    return Result(messages);
                 case "validateaddadapters":
-                    messages = ValidateMembers(References(In(parameters, "Adapters")).ToList(), TeamModeNames[Convert.ToInt32(In(parameters, "TeamingMode"))], team, VlansAssignedToAdapter);
+                    // The Ex form names the adapters to add, which may be moving from another team;
+                    // the other names the team's whole new member set.
+                    bool adding = name == "validateaddadaptersex";
+                    List<CimInstance> adapters = References(In(parameters, "Adapters")).ToList();
+                    if (adding) adapters = MemberAdapters(team).Union(adapters).ToList();
+                    string newMode = adding ? (string)In(parameters, "TeamMode") : TeamModeNames[Convert.ToInt32(In(parameters, "TeamingMode"))];
+                    List<CimInstance> messages = ValidateMembers(adapters, newMode, team, VlansAssignedToAdapter, adding);
                     if (VlansOf((string)Value(team, "Name")).Any())
                         Message(messages, Information, VlansMoving, "The team's VLANs lose connectivity momentarily while its members change.");
                     return Result(messages);
                 case "validateremoveteam":
                     return Result(new List<CimInstance>());
                 case "validateteammodeex":
-                    return Result(ValidateMembers(Members(team).Select(m => Get((CimInstance)Value(m, "PartComponent"))).ToList(), (string)In(parameters, "TeamMode"), team, 0));
+                    return Result(ValidateMembers(MemberAdapters(team), (string)In(parameters, "TeamMode"), team, 0));
                 case "validateandsetadapterpriority":
                     CimInstance primary = In(parameters, "PrimaryAdapter") == null ? null : Get((CimInstance)In(parameters, "PrimaryAdapter"));
                     CimInstance secondary = In(parameters, "SecondaryAdapter") == null ? null : Get((CimInstance)In(parameters, "SecondaryAdapter"));
@@ -457,7 +461,7 @@ namespace Microsoft.Management.Infrastructure
         private void TeamMembersChanged(CimInstance team)
         {
             List<CimInstance> members = Members(team).ToList();
-            List<CimInstance> adapters = members.Select(m => Get((CimInstance)Value(m, "PartComponent"))).ToList();
+            List<CimInstance> adapters = MemberAdapters(team);
             Set(team, "TeamMembers", adapters.Select(DisplayName).ToArray());
             Set(team, "AdapterCount", (uint)adapters.Count);
             foreach (string role in new[] { "PrimaryAdapter", "SecondaryAdapter" })
