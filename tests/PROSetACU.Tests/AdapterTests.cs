@@ -171,6 +171,31 @@ namespace PROSetACU.Tests
         }
 
         [Fact]
+        public void RefreshWithUnappliedChangesAsksThenReloadsTheSelectedAdapter()
+        {
+            var form = Harness.Start();
+            {
+                Harness.Select(form, "Ethernet Adapter 2");
+                TreeNode before = form.MiniportTreeView.SelectedNode;
+                CimInstance buffers = Harness.SelectSetting(form, "Receive Buffers");
+                form.adapterSettings.ASnumUpDown.Value = 1024;
+                Assert.True(form.ApplyChanges.Enabled);
+
+                Harness.Answer(DialogResult.Yes);
+                Harness.Call(form, "AdapterRefresh_Click", null, EventArgs.Empty);
+                Harness.Pump(() => form.MiniportTreeView.SelectedNode != null && form.MiniportTreeView.SelectedNode != before && Harness.Idle(form));
+                Assert.Contains("will be lost", Harness.Shown.Single());
+                Assert.Equal("Ethernet Adapter 2", form.MiniportTreeView.SelectedNode.Text);
+                Assert.Equal("Ethernet Adapter 2", form.MiniportNameLabel.Text);
+                Assert.Empty(form.adapterSettings.m_ModifiedSettingList);
+                Assert.False(form.ApplyChanges.Enabled);
+                object stored = Harness.Value(Harness.Fresh(form, buffers), "RegistryValue");
+                Assert.NotEqual(1024L, stored);
+                Assert.Equal(stored, Harness.Value(form.m_AdapterSettingObjects.First(s => (string)Harness.Value(s, "DisplayName") == "Receive Buffers"), "RegistryValue"));
+            }
+        }
+
+        [Fact]
         public void DiagnosticsRunTheAdaptersTestsAndShowTheirResults()
         {
             var form = Harness.Start();
