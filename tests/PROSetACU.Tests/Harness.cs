@@ -47,6 +47,17 @@ namespace PROSetACU.Tests
         /// </summary>
         private static readonly List<PROSet> Earlier = new List<PROSet>();
 
+        static Harness()
+        {
+            // Mono aborts the domain's threads when the runner unloads it; an abort that lands in the
+            // timer thread while timers still tick may leave the run hung.
+            AppDomain.CurrentDomain.DomainUnload += delegate
+            {
+                Closer.Dispose();
+                foreach (PROSet form in Earlier) form.m_StatusUpdateTimer.Stop();
+            };
+        }
+
         /// <summary>Dialogs the tests drove, kept for the same reason.</summary>
         public static readonly List<Form> Dialogs = new List<Form>();
 
@@ -74,10 +85,14 @@ namespace PROSetACU.Tests
             return form;
         }
 
-        /// <summary>No worker is busy: the tree is enabled again and the progress label is empty.</summary>
+        /// <summary>
+        /// No worker is busy: the tree is enabled again, the progress label is empty and the adapter
+        /// list is no longer being filled (its worker goes on a little after the selected node's load
+        /// has finished, and a refresh then would be dropped).
+        /// </summary>
         public static bool Idle(PROSet form)
         {
-            return form.MiniportTreeView.Enabled && form.ProgressUpdateLabel.Text == "";
+            return form.MiniportTreeView.Enabled && form.ProgressUpdateLabel.Text == "" && !Field<bool>(form, "m_bPopulatingAdapterList");
         }
 
         /// <summary>Processes window messages until the condition holds; fails after the timeout.</summary>
