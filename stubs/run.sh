@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the program under Mono with the stand-ins in stubs/: the Windows API stand-in on
 # LD_LIBRARY_PATH, the registry values of the installed host software (stubs/registry) and the
-# font that stands in for the designers' one (stubs/fonts).
+# fonts that stand in for Windows' default one and the designers' one (stubs/fonts).
 # The CIM stand-in and its data (host.mof) sit beside the program's executable. Without a
 # display it runs under Xvfb.
 set -e

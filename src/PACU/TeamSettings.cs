@@ -575,7 +575,6 @@ namespace PACU
             BorderStyle = BorderStyle.FixedSingle;
             Controls.Add(TSBody);
             Controls.Add(TSHeader);
-            Font = new Font("Intel Clear", 8.249999f, FontStyle.Regular, GraphicsUnit.Point, 0);
             Name = "TeamSettings";
             Size = new Size(375, 336);
             ((ISupportInitialize)TSArrow).EndInit();
