@@ -302,12 +302,6 @@ namespace PACU
             finally
             {
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
-                // After an assignment the load of the reselected node finishes the progress: the
-                // tree enabled with nothing selected selects its first node and starts a second load.
-                if (!bAdapterAssigned)
-                {
-                    m_PROSet.ProgressBarFinished();
-                }
 
                 // The tree is rebuilt only once CreateTeamMember has returned. After a successful
                 // assignment the tree and tabs panel are left disabled.
@@ -318,6 +312,12 @@ namespace PACU
                     PROSet.TreeViewSort(m_PROSet.MiniportTreeView);
                     PROSet.SetControlEnabled(m_PROSet.MiniportTreeView, false);
                     PROSet.SetControlEnabled(m_PROSet.TabsPanel, false);
+                }
+                else
+                {
+                    // After an assignment the load of the reselected node finishes the progress: the
+                    // tree enabled with nothing selected selects its first node and starts a second load.
+                    m_PROSet.ProgressBarFinished();
                 }
             }
         }
@@ -457,11 +457,6 @@ namespace PACU
             {
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
                 m_bDo_Refresh = true;
-                // As in ApplyAssignAdapterToTeam, the reselected node's load finishes the progress.
-                if (!bAdapterAssigned)
-                {
-                    m_PROSet.ProgressBarFinished();
-                }
 
                 if (bAdapterAssigned)
                 {
@@ -470,6 +465,12 @@ namespace PACU
                     PROSet.TreeViewSort(m_PROSet.MiniportTreeView);
                     PROSet.SetControlEnabled(m_PROSet.MiniportTreeView, false);
                     PROSet.SetControlEnabled(m_PROSet.TabsPanel, false);
+                }
+                else
+                {
+                    // As in ApplyAssignAdapterToTeam, after an assignment the reselected node's load
+                    // finishes the progress.
+                    m_PROSet.ProgressBarFinished();
                 }
             }
         }

@@ -461,7 +461,7 @@ namespace Microsoft.Management.Infrastructure
         private void TeamMembersChanged(CimInstance team)
         {
             List<CimInstance> members = Members(team).ToList();
-            List<CimInstance> adapters = MemberAdapters(team);
+            List<CimInstance> adapters = members.Select(m => Get((CimInstance)Value(m, "PartComponent"))).ToList();
             Set(team, "TeamMembers", adapters.Select(DisplayName).ToArray());
             Set(team, "AdapterCount", (uint)adapters.Count);
             foreach (string role in new[] { "PrimaryAdapter", "SecondaryAdapter" })
