@@ -239,8 +239,9 @@ namespace Common
             else if (e.ColumnIndex == RemoveColumn.Index)
             {
                 // The Remove cell is drawn over a window-colored background, and the item's back
-                // color is changed to match.
-                e.Item.BackColor = System.Drawing.SystemColors.Window;
+                // color is changed to match when it differs.
+                if (e.Item.BackColor != System.Drawing.SystemColors.Window)
+                    e.Item.BackColor = System.Drawing.SystemColors.Window;
                 e.DrawBackground();
                 Rectangle rt = e.SubItem.Bounds;
                 Font f = new Font(this.Font, FontStyle.Underline);

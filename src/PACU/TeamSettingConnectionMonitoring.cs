@@ -103,6 +103,9 @@ namespace PACU
             modifyTargetIP.TargetIPAddressCheckListView.RemoveCaption = "Remove Target IP Address";
 
             modifyTargetIP.ShowDialog();
+            // Disposed while its controls live: left to the finalizer, Mono lays the dialog out
+            // again there, over fonts already freed, and the program ends.
+            modifyTargetIP.Dispose();
         }
 
         /////////////////////// Connection Monitoring - Interval Time
