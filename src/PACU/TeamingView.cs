@@ -315,8 +315,9 @@ namespace PACU
                 }
                 else
                 {
-                    // After an assignment the load of the reselected node finishes the progress: the
-                    // tree enabled with nothing selected selects its first node and starts a second load.
+                    // Without an assignment the progress ends here. After one, the load of the reselected
+                    // node finishes it: the tree enabled with nothing selected selects its first node
+                    // and starts a second load.
                     m_PROSet.ProgressBarFinished();
                 }
             }
@@ -468,8 +469,8 @@ namespace PACU
                 }
                 else
                 {
-                    // As in ApplyAssignAdapterToTeam, after an assignment the reselected node's load
-                    // finishes the progress.
+                    // As in ApplyAssignAdapterToTeam, the progress ends here only without an
+                    // assignment; after one, the reselected node's load finishes it.
                     m_PROSet.ProgressBarFinished();
                 }
             }

@@ -286,7 +286,12 @@ namespace Microsoft.Management.Infrastructure
 
         private List<CimInstance> MemberAdapters(CimInstance team)
         {
-            return Members(team).Select(m => Get((CimInstance)Value(m, "PartComponent"))).ToList();
+            return Members(team).Select(AdapterOf).ToList();
+        }
+
+        private CimInstance AdapterOf(CimInstance member)
+        {
+            return Get((CimInstance)Value(member, "PartComponent"));
         }
 
         private CimInstance TeamOf(CimInstance adapter)
@@ -461,7 +466,7 @@ namespace Microsoft.Management.Infrastructure
         private void TeamMembersChanged(CimInstance team)
         {
             List<CimInstance> members = Members(team).ToList();
-            List<CimInstance> adapters = members.Select(m => Get((CimInstance)Value(m, "PartComponent"))).ToList();
+            List<CimInstance> adapters = members.Select(AdapterOf).ToList();
             Set(team, "TeamMembers", adapters.Select(DisplayName).ToArray());
             Set(team, "AdapterCount", (uint)adapters.Count);
             foreach (string role in new[] { "PrimaryAdapter", "SecondaryAdapter" })
