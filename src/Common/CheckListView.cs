@@ -164,9 +164,9 @@ namespace Common
             {
                 // SelectAll is true while every row is being set, so ItemChecked handlers can tell
                 // bulk changes from single clicks.
-                SelectAll = true;
                 if (Items.Count > 0)
                 {
+                    SelectAll = true;
                     if (headerCheckboxState == VisualStyles.CheckBoxState.CheckedNormal)
                     {
                         headerCheckboxState = VisualStyles.CheckBoxState.UncheckedNormal;
@@ -251,6 +251,7 @@ namespace Common
                 int xOffsetRemove = rt.X + rt.Width / 2 - (int)(strSize.Width / 2);
                 int yOffsetRemove = rt.Y + rt.Height / 2 - (int)(strSize.Height / 2);
                 e.Graphics.DrawString("Remove", f, System.Drawing.Brushes.Blue, xOffsetRemove, yOffsetRemove);
+                f.Dispose();
             }
             else
             {
@@ -285,6 +286,7 @@ namespace Common
 
             e.DrawBackground();
             e.Graphics.DrawString(e.Header.Text, e.Font, Brushes.Black, e.Bounds, stringFormat);
+            stringFormat.Dispose();
 
             if (CheckBoxes)
             {
@@ -356,8 +358,9 @@ namespace Common
             }
             set
             {
-                // Sort here reuses the existing comparer, which still holds the previous column.
+                // A new comparer takes the new column before the list is sorted.
                 nCurrentSortColumn = value;
+                this.ListViewItemSorter = new ListViewItemComparer(nCurrentSortColumn, (System.Windows.Forms.SortOrder)Sorting);
                 this.Sort();
             }
         }
@@ -438,7 +441,7 @@ namespace Common
         public override ListViewItem this[int index] { get { return Rows[index]; } set { Rows[index] = value; } }
         public override ListViewItem this[string key] { get { return Rows[key]; } }
         public override ListViewItem Add(ListViewItem value) { return Rows.Add(value); }
-        public override void Clear() { Rows.Clear(); }
+        public override void Clear() { Rows.Clear(); OnItemRemoved(EventArgs.Empty); }
         public override void RemoveByKey(string key) { Rows.RemoveByKey(key); }
         public new int IndexOf(ListViewItem item) { return Rows.IndexOf(item); }
         public new IEnumerator GetEnumerator() { return Rows.GetEnumerator(); }
@@ -493,11 +496,11 @@ namespace Common
             string[] numbers1 = i1.SubItems[col].Text.Split('.');
             string[] numbers2 = i2.SubItems[col].Text.Split('.');
 
-            for (int i = 0; i < numbers1.Count(); i++)
+            for (int i = 0; i < Math.Max(numbers1.Length, numbers2.Length); i++)
             {
-                // If the second value has fewer parts or either part is not a number, the whole
+                // If either value has fewer parts or either part is not a number, the whole
                 // texts are compared as strings instead.
-                if (i < numbers2.Length && decimal.TryParse(numbers1[i], out d1) && decimal.TryParse(numbers2[i], out d2))
+                if (i < numbers1.Length && i < numbers2.Length && decimal.TryParse(numbers1[i], out d1) && decimal.TryParse(numbers2[i], out d2))
                 {
                     returnVal = decimal.Compare(d1, d2);
                 }

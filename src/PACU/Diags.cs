@@ -75,6 +75,8 @@ namespace PACU
 
         public delegate void RichTextBoxSelectionStartDelegate(RichTextBox RichTextbox, int StartingPoint);
 
+        public delegate int RichTextBoxTextLengthDelegate(RichTextBox RichTextbox);
+
 
         private void DiagArrow_Click(object sender, EventArgs e)
         {
@@ -145,7 +147,7 @@ namespace PACU
             RichTextBoxSelectionFont(DiagResultTextBox, new System.Drawing.Font("Intel Clear", 10f));
             RichTextBoxAppendText(DiagResultTextBox, "[" + DateTime.Now + "] :\n");
             // Moving the caret to the end before ScrollToCaret keeps the newest text in view.
-            RichTextBoxSelectionStart(DiagResultTextBox, DiagResultTextBox.TextLength);
+            RichTextBoxSelectionStart(DiagResultTextBox, RichTextBoxTextLength(DiagResultTextBox));
             RichTextBoxAutoScroll(DiagResultTextBox);
             foreach (CimInstance instance in m_PROSet.m_CableDiag)
             {
@@ -181,7 +183,7 @@ namespace PACU
                         // margin.
                         RichTextBoxSelectionIndent(DiagResultTextBox, 20);
                         RichTextBoxAppendText(DiagResultTextBox, TestInstance.CimInstanceProperties["ExtendedResult"].Value.ToString() + Environment.NewLine);
-                        RichTextBoxSelectionStart(DiagResultTextBox, DiagResultTextBox.TextLength);
+                        RichTextBoxSelectionStart(DiagResultTextBox, RichTextBoxTextLength(DiagResultTextBox));
                         RichTextBoxAutoScroll(DiagResultTextBox);
                         RichTextBoxSelectionIndent(DiagResultTextBox, 0);               
                     }
@@ -233,7 +235,7 @@ namespace PACU
             RichTextBoxAppendText(DiagResultTextBox, "Connection Test Results " );
             RichTextBoxSelectionFont(DiagResultTextBox, new System.Drawing.Font("Intel Clear", 10f));
             RichTextBoxAppendText(DiagResultTextBox,"[" + DateTime.Now + "] :\n");
-            RichTextBoxSelectionStart(DiagResultTextBox, DiagResultTextBox.TextLength);
+            RichTextBoxSelectionStart(DiagResultTextBox, RichTextBoxTextLength(DiagResultTextBox));
             RichTextBoxAutoScroll(DiagResultTextBox);
             
             
@@ -265,7 +267,7 @@ namespace PACU
                         RichTextBoxSelectionFont(DiagResultTextBox, new System.Drawing.Font("Intel Clear", 9f, FontStyle.Regular));
                         RichTextBoxSelectionIndent(DiagResultTextBox, 20);
                         RichTextBoxAppendText(DiagResultTextBox, TestInstance.CimInstanceProperties["ExtendedResult"].Value.ToString() + Environment.NewLine);
-                        RichTextBoxSelectionStart(DiagResultTextBox, DiagResultTextBox.TextLength);
+                        RichTextBoxSelectionStart(DiagResultTextBox, RichTextBoxTextLength(DiagResultTextBox));
                         RichTextBoxAutoScroll(DiagResultTextBox);
                         RichTextBoxSelectionIndent(DiagResultTextBox, 0);
                     }
@@ -317,7 +319,7 @@ namespace PACU
             RichTextBoxAppendText(DiagResultTextBox, "Hardware Test Results ");
             RichTextBoxSelectionFont(DiagResultTextBox, new System.Drawing.Font("Intel Clear", 10f));
             RichTextBoxAppendText(DiagResultTextBox, "[" + DateTime.Now + "] :\n");
-            RichTextBoxSelectionStart(DiagResultTextBox, DiagResultTextBox.TextLength);
+            RichTextBoxSelectionStart(DiagResultTextBox, RichTextBoxTextLength(DiagResultTextBox));
             RichTextBoxAutoScroll(DiagResultTextBox);
 
             // A first pass finds the longest test name so the colons line up in the monospaced
@@ -366,7 +368,7 @@ namespace PACU
                         stringToAppend = stringToAppend.PadRight(maxLength+1, ' ');
                         stringToAppend = stringToAppend + ":";
                         RichTextBoxAppendText(DiagResultTextBox, " " + stringToAppend + TestInstance.CimInstanceProperties["Result"].Value.ToString() + "\n");
-                        RichTextBoxSelectionStart(DiagResultTextBox, DiagResultTextBox.TextLength);
+                        RichTextBoxSelectionStart(DiagResultTextBox, RichTextBoxTextLength(DiagResultTextBox));
                         RichTextBoxAutoScroll(DiagResultTextBox);
                     }
                     m_PROSet.ProgressBarRunning();
@@ -436,6 +438,15 @@ namespace PACU
             {
                 RichTextbox.SelectionStart = StartingPoint;
             }
+        }
+
+        public int RichTextBoxTextLength(RichTextBox RichTextbox)
+        {
+            if (RichTextbox.InvokeRequired)
+            {
+                return (int)RichTextbox.Invoke(new RichTextBoxTextLengthDelegate(this.RichTextBoxTextLength), new object[] { RichTextbox });
+            }
+            return RichTextbox.TextLength;
         }
 
         public void RichTextBoxAutoScroll(RichTextBox RichTextbox)

@@ -79,7 +79,7 @@ namespace PACU
         private void IABlinkButton_Click(object sender, EventArgs e)
         {
             // Runs on a separate thread so the UI stays responsive during the adapter queries.
-            // Each click starts a new thread.
+            // Each click starts a new thread; the threads take their turns on BlinkTimer's lock.
             Thread startblink = new Thread(new ThreadStart(IdentifyAdapterBlink));
             startblink.Start();
         }
@@ -87,7 +87,7 @@ namespace PACU
         private void IdentifyAdapterBlink()
         {
             TraceObj O = new TraceObj();
-            
+            Monitor.Enter(BlinkTimer);
             try
             {
                 // Either state bit, 1 or 4, ends the attempt with no message. The finally still
@@ -103,7 +103,7 @@ namespace PACU
                 }
                 if (CommonCode.IsLowPower(m_PROSet.m_SelectedMiniport.CimInstanceProperties["DeviceID"].Value.ToString(), m_PROSet.m_IntelNetQueryObject))
                 {
-                    MessageBox.Show(this, "This feature is blocked because the device is in low power mode. This may be caused by a disconnected or bad cable.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "This feature is blocked because the device is in low power mode. This may be caused by a disconnected or bad cable.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error); });
                 }
                 else
                 {
@@ -114,21 +114,20 @@ namespace PACU
                     }
 
                     // The button text serves as the blink state. These strings must match exactly
-                    // here, in the timer handler and in FormIsClosed.
+                    // here, in the timer handler and in FormIsClosed. It changes only after
+                    // BlinkLED has returned, so a failed call leaves the state as it was.
                     if (this.IABlinkButton.Text == "Start Blinking")
                     {
-                        ButtonTextChange(IABlinkButton, "Stop Blinking");
-
                         // Starting passes 600 and stopping passes 0.
                         m_PROSet.m_IntelNetQueryObject.BlinkLED(m_PROSet.m_SelectedMiniport, 600);
+                        ButtonTextChange(IABlinkButton, "Stop Blinking");
                         BlinkTimer.Start();
                         BlinkTimer.Enabled = true;
                     }
                     else if (this.IABlinkButton.Text == "Stop Blinking")
                     {
-                        ButtonTextChange(IABlinkButton, "Start Blinking");
-
                         m_PROSet.m_IntelNetQueryObject.BlinkLED(m_PROSet.m_SelectedMiniport, 0);
+                        ButtonTextChange(IABlinkButton, "Start Blinking");
                         BlinkTimer.Stop();
                     }
                 }
@@ -136,13 +135,14 @@ namespace PACU
             catch
             {
                 O.Error("Unable to blink indicator lights for this port");
-                MessageBox.Show(this, "Unable to blink the indicator lights for this port.\n\nPlease try again or run adapter diagnostics.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Unable to blink the indicator lights for this port.\n\nPlease try again or run adapter diagnostics.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error); });
 
             }
             finally
             {
                 // Runs on every exit, including the early returns above.
                 m_PROSet.m_IntelNetQueryObject.CleanUp();
+                Monitor.Exit(BlinkTimer);
             }
         }
 

@@ -76,10 +76,12 @@ namespace PACU
 
             PROSet.SetControlEnabled(this, false);
             this.UseWaitCursor = true;
-            this.Cursor = Cursors.WaitCursor;
             m_PROSet.ProgressBarStart(2);
             m_PROSet.ProgressUpdate("Applying Team changes");
+            // The cursor and the list are set and read on the form's own thread.
+            this.Invoke((MethodInvoker)delegate
             {
+                this.Cursor = Cursors.WaitCursor;
                 // Unchecked current members are queued for removal. Every current member's name
                 // goes into addMemberNames whether checked or not, so that list is the original
                 // membership.
@@ -99,7 +101,7 @@ namespace PACU
                     Microsoft.Management.Infrastructure.CimInstance FoundMember = m_PROSet.m_AdapterObjects.Find(x => x.CimInstanceProperties["OriginalDisplayName"].Value.ToString().Equals(ModifyMembersCheckListView.CheckedItems[i].SubItems[1].Text));
                     addMembers.Add(FoundMember);
                 }
-            }
+            });
 
             // At least one checked adapter must be an original member. For example, if the team is
             // A,B and only C is checked, the change is refused before anything is touched.
@@ -117,7 +119,7 @@ namespace PACU
             // bar and controls are restored by hand here.
             if (MatchingMemberName == false)
             {
-                MessageBox.Show(this, "The team member configuration could not be modified. At least one team member of the original team must remain.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "The team member configuration could not be modified. At least one team member of the original team must remain.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error); });
                 m_PROSet.ProgressBarFinished();
                 PROSet.SetControlEnabled(this, true);
                 this.UseWaitCursor = false;
@@ -174,7 +176,7 @@ namespace PACU
                 m_PROSet.ProgressBarRunning();
                 // Mono does not close a disabled form.
                 PROSet.SetControlEnabled(this, true);
-                this.Close();
+                this.Invoke((MethodInvoker)this.Close);
                 // Recorded so the finally block does not re-enable controls on a form that is
                 // already closed.
                 FormClosed = true;
@@ -187,7 +189,7 @@ namespace PACU
             }
             catch (Exception)
             {
-                MessageBox.Show(this, "Unable to apply Team member changes to the selected Team.\n\nPlease try again.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Unable to apply Team member changes to the selected Team.\n\nPlease try again.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error); });
             }
             finally
             {
@@ -207,8 +209,10 @@ namespace PACU
 
         private void ApplyChangesButton_Click(object sender, EventArgs e)
         {
-            // The work runs on a separate thread so the click returns at once. ApplyChanges
-            // disables the form's controls itself while it runs.
+            // The work runs on a separate thread so the click returns at once. The form is
+            // disabled first, so a second click cannot start another apply; ApplyChanges enables
+            // it again when it returns with the form open.
+            PROSet.SetControlEnabled(this, false);
             var applyChanges = new System.Threading.Thread(new ThreadStart(this.ApplyChanges));
             applyChanges.Start();
         }

@@ -107,9 +107,9 @@ namespace PACU
 				}
 
 				CimInstance modifyVlan = null;
-				// Looks up by the original ID, not the edited one. Find gives null when no entry
-				// matches.
-				modifyVlan = m_vlanPanel.m_VlanList.Find(x => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(m_VLANID));
+				// Looks up by the original ID, not the edited one, and edits a copy, so a change
+				// that validation refuses stays out of the cached list.
+				modifyVlan = new CimInstance(m_vlanPanel.m_VlanList.Find(x => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(m_VLANID)));
 				CimMethodResult rc = null;
 				string modName = ModifyNameTextbox.Text;
 				string modID = ModifyIDTextbox.Text;
@@ -128,7 +128,7 @@ namespace PACU
 					rc = m_PROSet.m_IntelNetQueryObject.ValidateModifyVLAN(modifyVlan, Convert.ToInt64(modID), modName);
 				}
 
-				// Changes only the local instance. Nothing is written until SetObject.
+				// Changes only the local copy. Nothing is written until SetObject.
 				if (modName != null && modName != m_VLANName)
 				{
 					modifyVlan.CimInstanceProperties["VLANName"].Value = modName;
@@ -161,7 +161,7 @@ namespace PACU
 
 				// Swaps the cached instance for the refreshed one so later lookups by VLANID see
 				// the new values.
-				m_vlanPanel.m_VlanList.Remove(modifyVlan);
+				m_vlanPanel.m_VlanList.RemoveAll(x => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(m_VLANID));
 				m_vlanPanel.m_VlanList.Add(updatedVlan);
 
 				m_PROSet.ProgressBarRunning();
@@ -184,7 +184,8 @@ namespace PACU
 				b = true;
 				// Mono does not close a disabled form.
 				PROSet.SetControlEnabled(this, true);
-				Close();
+				// Closed on the dialog's own thread, as this runs on a worker.
+				Invoke((MethodInvoker)Close);
 				if (bNeedReboot)
 				{
 					CommonCode.RestartMachine();

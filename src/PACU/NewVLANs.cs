@@ -174,7 +174,8 @@ namespace PACU
                 bEnabled = true;
                 // Mono does not close a disabled form.
                 PROSet.SetControlEnabled(this, true);
-                Close();
+                // Closed on the dialog's own thread, as this runs on a worker.
+                Invoke((MethodInvoker)Close);
 
                 // The restart comes after the dialog has closed, and only when validation asked
                 // for it.

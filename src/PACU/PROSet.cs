@@ -655,21 +655,21 @@ namespace PACU
         /// </summary>
         private void StatusUpdateEventHandler(object eventObject, ElapsedEventArgs eventArgs)
         {
-            TimerThreadCount++;
+            Interlocked.Increment(ref TimerThreadCount);
             //Check for null pointers
             if(m_StatusUpdateTimer.Enabled == true)
             {
                 // Adapter not present
                 if ((AdapterStateCheck(m_SelectedMiniport) & 1L) == 1L)
                 {
-                    TimerThreadCount--;
+                    Interlocked.Decrement(ref TimerThreadCount);
                     return;
                 }
 
                 if ((AdapterStateCheck(m_SelectedMiniport) & 4L) == 4L)
                 {
                     // Ignore this adapter
-                    TimerThreadCount--;
+                    Interlocked.Decrement(ref TimerThreadCount);
                     return;
                 }
 
@@ -697,7 +697,7 @@ namespace PACU
                     }
                 }
             }
-            TimerThreadCount--;
+            Interlocked.Decrement(ref TimerThreadCount);
         }
 
         /// <summary>
@@ -2449,7 +2449,7 @@ namespace PACU
                 // shown, and bRebootRequired stays false.
                 if (null != StopMessage)
                 {
-                    MessageBox.Show(this, StopMessage.CimInstanceProperties["MessageText"].Value.ToString(), "Error Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, StopMessage.CimInstanceProperties["MessageText"].Value.ToString(), "Error Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Error); });
                     bContinue = false;
                     return;
                 }
@@ -2470,7 +2470,7 @@ namespace PACU
                         okcancel = MessageBoxButtons.YesNo;
                     }
 
-                    DialogResult dialog_result = MessageBox.Show(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, okcancel, MessageBoxIcon.Warning);
+                    DialogResult dialog_result = (DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, okcancel, MessageBoxIcon.Warning)));
 
                     if ((dialog_result == DialogResult.Cancel) || (dialog_result == DialogResult.No))
                     {
@@ -2494,7 +2494,7 @@ namespace PACU
 
                 foreach (var q in informative_instances)
                 {
-                    MessageBox.Show(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Warning); });
                 }
             }
         }
@@ -2864,10 +2864,10 @@ namespace PACU
 
         public void CheckIfVLANsMoveToTeam(List<CimInstance> AdapterArray, string WarningMessage)
         {
-            DialogResult message_result = MessageBox.Show(this, WarningMessage, "Warning Setting VLANs", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+            DialogResult message_result = (DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show(this, WarningMessage, "Warning Setting VLANs", MessageBoxButtons.YesNo, MessageBoxIcon.Warning)));
 
-            // Only "No" removes the VLANs on the given adapters. "Yes" leaves them. Query or
-            // removal errors are ignored.
+            // Only "No" removes the VLANs on the given adapters. "Yes" leaves them. A query or
+            // removal error goes on to the caller, which reports it and stops.
             if (message_result == DialogResult.No)
             {
                 List<CimInstance> LocalVlanList;
@@ -2882,6 +2882,7 @@ namespace PACU
                 }
                 catch
                 {
+                    throw;
                 }
                 finally
                 {

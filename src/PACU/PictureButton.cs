@@ -41,6 +41,7 @@ namespace PACU
                 g.DrawImage(baseImage, new Rectangle(0, 0, bmOut.Width, bmOut.Height), 0, 0, baseImage.Width, baseImage.Height, GraphicsUnit.Pixel, attributes);
 
                 g.Dispose();
+                attributes.Dispose();
                 // Replaces any DisabledImage set earlier, so set a custom DisabledImage after
                 // Image.
                 DisabledImage = bmOut;

@@ -106,6 +106,9 @@ namespace PACU
             }
             catch
             {
+                // No modes are listed then, rather than none at all failing below or an earlier
+                // member set's modes staying.
+                m_TeamModeMap = new SortedDictionary<string, Intel.PowerShell.Network.TeamMode>();
                 traceObj.Error("Error occured getting list of supported team modes");
             }
             finally

@@ -183,7 +183,7 @@ namespace PACU
             string PrimaryAdapterComboboxString = PrimaryAdapterCombobox.Text;
             string SecondaryAdapterComboboxString = SecondaryAdapterCombobox.Text;
 
-            if (!SecondaryAdapterCombobox.Equals("None Selected") && PrimaryAdapterComboboxString.Equals(SecondaryAdapterComboboxString))
+            if (!SecondaryAdapterComboboxString.Equals("None Selected") && PrimaryAdapterComboboxString.Equals(SecondaryAdapterComboboxString))
             {
                 // When both boxes hold the same adapter, the secondary box is reset to "None
                 // Selected" and the primary keeps the new pick.

@@ -610,7 +610,7 @@ namespace PACU
 				string sNewTeamModeString = m_TeamModeMap[TeamTypeCombobox.SelectedItem.ToString()].TeamModeAltString;
 				string teamMode = m_PROSet.m_SelectedMiniport.CimInstanceProperties["TeamMode"].Value.ToString();
 				string strNewTeamName = this.TeamNameTextbox.Text;
-				string teamName = m_PROSet.m_SelectedMiniport.CimInstanceProperties["Team"].Value.ToString();
+				string teamName = m_PROSet.m_SelectedMiniport.CimInstanceProperties["Caption"].Value.ToString();
 
 				// "NotSet" against "None Selected" counts as unchanged here, matching the mapping
 				// used when loading.

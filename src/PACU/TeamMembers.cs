@@ -164,6 +164,7 @@ namespace PACU
             }
             // Modal: the dialog gets this panel in its constructor and blocks until it closes.
             modifyMembers.ShowDialog();
+            modifyMembers.Dispose();
         }
         private void ModifyMembersButton_MouseEnter(object sender, EventArgs e)
         {

@@ -90,7 +90,8 @@ namespace PACU
           }
           break;
         }
-        else if (strModifiedValue != null)
+        // Only once no entry of the map matched: a switch between two ProbePacketType entries.
+        else if (strModifiedValue != null && count == DescriptionMap.Length - 1)
         {
           for (int count2 = 0; count2 < PossibleValues2.Length; count2++)
           {

@@ -241,10 +241,11 @@ namespace PACU
             else // m_CurrentStep == 3
             {
                 bool bCreateTeamSucceeded = false;
-                PROSet.SetControlEnabled(this, false);
-                // If the priority check fails, nothing below runs and the wizard stays on step 3.
+                // If the priority check fails, nothing below runs and the wizard stays on step 3,
+                // still enabled.
                 if (WizardStep3Panel.CheckApplyTeamPriorities() == true)
                 {
+                    PROSet.SetControlEnabled(this, false);
                     Cursor = Cursors.WaitCursor;
                     try
                     {
@@ -278,7 +279,10 @@ namespace PACU
                         m_PROSet.m_strSelectedMiniport = WizardStep2Panel.m_TeamName;
                         m_PROSet.RefreshAdapterList(false);
                     }
-                    catch { }
+                    catch
+                    {
+                        MessageBox.Show(this, "An error occurred creating the Team.\n\nPlease try again.", "New Team Wizard", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                     finally
                     {
                         // CleanUp runs whether team creation succeeded or threw.
@@ -304,8 +308,13 @@ namespace PACU
                 // Back is disabled because step 1 is first.
                 PROSet.SetControlEnabled(NextButton, true);
                 PROSet.SetControlEnabled(BackButton, false);
-                // Name and mode are cached on the way back, so the next step 2 to step 3 move can
-                // tell whether they changed.
+                // Name and mode are cached on the way back, so step 2 can restore the mode after
+                // step 1 rebuilds the list. A name or mode that differs from the accepted one is
+                // validated on the next step 2 to step 3 move, as after a member change.
+                if (!m_bFirstTimeOpeningStep3 && (!TeamNameValueUnchanged() || !TeamModeValueUnchanged()))
+                {
+                    m_bMembersChanged = true;
+                }
                 CacheTeamNameAndModeValues();
                 Step1Click();
             }

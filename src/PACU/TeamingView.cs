@@ -129,12 +129,13 @@ namespace PACU
                     try
                     {
                         // These settings are kept for the ReceiveLoadBalancing check in
-                        // ApplyPriority. If the query fails, only a trace is written and the
-                        // previous value stays. CleanUp runs either way.
+                        // ApplyPriority. If the query fails, a trace is written and no settings
+                        // are kept, so no earlier team's apply there. CleanUp runs either way.
                         m_TeamSettings = m_PROSet.m_IntelNetQueryObject.GetTeamSettings(m_TeamMiniport, null, null);
                     }
                     catch
                     {
+                        m_TeamSettings = new CimInstance[0];
                         trace.Error("Unable to get team settings");
                     }
                     finally
@@ -202,13 +203,14 @@ namespace PACU
                 if (!NewTeamString.Equals(OriginalTeam))
                 {
                     ApplyAssignFromTeamToTeam();
+                    TeamPrimary = m_TeamMiniport.CimInstanceProperties["PrimaryAdapter"].Value.ToString();
+                    TeamSecondary = m_TeamMiniport.CimInstanceProperties["SecondaryAdapter"].Value.ToString();
                 }
                 // && binds tighter than ||, so this is three cases: taking Primary when not the
                 // team primary, taking Secondary when not the team secondary, or choosing None
                 // Selected while holding either role. For example, the team primary set to
-                // Secondary matches the second case. TeamPrimary and TeamSecondary were read
-                // before a team move could replace m_TeamMiniport, so they describe the old team,
-                // while ApplyPriority reads the new one.
+                // Secondary matches the second case. After a team move TeamPrimary and
+                // TeamSecondary are read again, so they describe the team ApplyPriority acts on.
                 if (!Primary.Equals(TeamPrimary) && PriorityComboboxString.Equals("Primary") || !Primary.Equals(TeamSecondary) && PriorityComboboxString.Equals("Secondary") || (Primary.Equals(TeamPrimary) || Primary.Equals(TeamSecondary)) && PriorityComboboxString.Equals("None Selected"))
                 {
                     // If assigning adapter to Primary or Seconday or removing Primary or Seconday

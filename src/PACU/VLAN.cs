@@ -186,7 +186,8 @@ namespace PACU
 		private void VLANRemoveButton_Click(object sender, EventArgs e)
 		{
 			// Removal runs on a worker thread, so list view edits go through
-			// CheckListViewRemoveItem, which marshals to the UI thread.
+			// CheckListViewRemoveItem, which marshals to the UI thread, as do its reads and
+			// messages.
 			Thread thread = new Thread(RemoveVLANs);
 			thread.Start();
 		}
@@ -199,13 +200,20 @@ namespace PACU
 			{
 				return;
 			}
-			if (MessageBox.Show("You marked " + VLANListview.CheckedItems.Count + " VLAN(s) for removal.\n\nDo you want to continue?", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+			// The checked rows are read, and the messages shown, on the list's own thread; this
+			// worker goes on with the copy.
+			ListViewItem[] checkedItems = null;
+			Invoke((MethodInvoker)delegate
+			{
+				VLANListview.CheckedItems.ContainsKey("0");
+				checkedItems = VLANListview.CheckedItems.Cast<ListViewItem>().ToArray();
+			});
+			if ((DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show("You marked " + checkedItems.Length + " VLAN(s) for removal.\n\nDo you want to continue?", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation))) == DialogResult.No)
 			{
 				return;
 			}
 			m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals("0"));
-			VLANListview.CheckedItems.ContainsKey("0");
-			m_PROSet.ProgressBarStart(VLANListview.CheckedItems.Count);
+			m_PROSet.ProgressBarStart(checkedItems.Length);
 			m_PROSet.ProgressUpdate("Removing VLAN(s)");
 			List<string> RemoveVlanList = new List<string>();
 			CimInstance cimInstance = null;
@@ -213,7 +221,7 @@ namespace PACU
 			bool proceed = false;
 			try
 			{
-				foreach (ListViewItem checkedItem in VLANListview.CheckedItems)
+				foreach (ListViewItem checkedItem in checkedItems)
 				{
 					RemoveVlanList.Add(checkedItem.SubItems[1].Text);
 				}
@@ -237,7 +245,7 @@ namespace PACU
 			}
 			catch
 			{
-				MessageBox.Show(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand); });
 			}
 			finally
 			{
@@ -245,7 +253,7 @@ namespace PACU
 			}
 			if (proceed)
 			{
-				foreach (ListViewItem checkedItem2 in VLANListview.CheckedItems)
+				foreach (ListViewItem checkedItem2 in checkedItems)
 				{
 					VLANID = checkedItem2.SubItems[1].Text;
 					cimInstance = m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(VLANID));
@@ -261,7 +269,7 @@ namespace PACU
 						try
 						{
 							m_PROSet.m_IntelNetQueryObject.GetUpdatedObject(cimInstance);
-							MessageBox.Show(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+							Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand); });
 							traceObj.Error("Error occured trying to remove VLAN" + cimInstance.CimInstanceProperties["VLANName"].Value.ToString());
 							continue;
 						}

@@ -47,9 +47,9 @@ namespace Release_Manager
             }
             set
             {
-                // An empty assignment leaves s alone, so blanking the caption on disable keeps the
-                // remembered text. A null value throws here.
-                if (!value.Equals(""))
+                // An empty or null assignment leaves s alone, so blanking the caption on disable
+                // keeps the remembered text.
+                if (!string.IsNullOrEmpty(value))
                 {
                     s = value;
                 }
@@ -89,7 +89,7 @@ namespace Release_Manager
             }
             else
             {
-                // Goes through the Text setter, so a null s would throw here.
+                // Goes through the Text setter; a null s, when no caption was ever set, gives "".
                 this.Text = s;
                 this.ForeColor = Color.White;
                 this.BackColor = ColorIntelBlue_Normal;

@@ -239,7 +239,8 @@ namespace PROSetACU.Tests
                 lowPower.CimInstanceProperties["CurrentValue"].Value = 1L;
                 form.m_IntelNetQueryObject.Session.ModifyInstance("root\\intelncs2", lowPower, null);
                 blink.PerformClick();
-                Harness.Pump(() => Harness.Shown.Any(t => t.Contains("low power mode")));
+                Harness.Pump(() => Harness.ShownOn.Count > 0 && Harness.Shown.Any(t => t.Contains("low power mode")));
+                Harness.ShownOnThisThread();
                 Assert.Equal((ushort)0, Harness.Value(Harness.Fresh(form, form.m_SelectedMiniport), "BlinkSeconds"));
             }
         }

@@ -16,6 +16,8 @@ namespace PROSetACU.Tests
     {
         /// <summary>Text of every message box shown, in order.</summary>
         public static readonly List<string> Shown = new List<string>();
+        /// <summary>The thread each of those message boxes was shown on.</summary>
+        public static readonly List<int> ShownOn = new List<int>();
         private static readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
         private static readonly System.Threading.Timer Closer = new System.Threading.Timer(CloseMessageBoxes, null, 100, 100);
 
@@ -36,7 +38,7 @@ namespace PROSetACU.Tests
                 lock (Shown) Shown.Add(text);
                 // Without an owner, Mono's finalizer of the box does not lay out the owner, which
                 // may be finalized before it when the run ends.
-                box.BeginInvoke((MethodInvoker)delegate { box.Owner = null; box.DialogResult = answer; });
+                box.BeginInvoke((MethodInvoker)delegate { lock (Shown) ShownOn.Add(Thread.CurrentThread.ManagedThreadId); box.Owner = null; box.DialogResult = answer; });
             }
         }
 
@@ -76,7 +78,7 @@ namespace PROSetACU.Tests
                 earlier.m_StatusUpdateTimer.Enabled = false;
                 earlier.Hide();
             }
-            lock (Shown) Shown.Clear();
+            lock (Shown) { Shown.Clear(); ShownOn.Clear(); }
             lock (Answers) Answers.Clear();
             PROSet form = new PROSet();
             Earlier.Add(form);
@@ -93,6 +95,12 @@ namespace PROSetACU.Tests
         public static bool Idle(PROSet form)
         {
             return form.MiniportTreeView.Enabled && form.ProgressUpdateLabel.Text == "" && !Field<bool>(form, "m_bPopulatingAdapterList");
+        }
+
+        /// <summary>Every message box so far was shown on the calling (the forms') thread, as a modal box of its owner.</summary>
+        public static void ShownOnThisThread()
+        {
+            lock (Shown) Assert.All(ShownOn, id => Assert.Equal(Thread.CurrentThread.ManagedThreadId, id));
         }
 
         /// <summary>Processes window messages until the condition holds; fails after the timeout.</summary>

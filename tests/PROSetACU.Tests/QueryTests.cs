@@ -11,7 +11,8 @@ namespace PROSetACU.Tests
 
         private CimInstance Adapter(string name)
         {
-            return m_query.GetAdapterObject(true, null, name);
+            object error = null;
+            return m_query.GetAdapterObject(true, ref error, name);
         }
 
         private CimInstance Setting(CimInstance adapter, string keyword, object value)
@@ -27,6 +28,10 @@ namespace PROSetACU.Tests
             Assert.Equal(4, m_query.WQLSelectQuery("IANet_PhysicalEthernetAdapter").Length);
             Assert.Equal(new[] { "Ethernet Adapter 1", "Ethernet Adapter 2", "Ethernet Adapter 3" },
                          m_query.GetPresentAdapters(null, null).Select(a => (string)Harness.Value(a, "Name")));
+            // A name that matches no present adapter comes back as the error object.
+            object error = null;
+            Assert.Null(m_query.GetAdapterObject(false, ref error, "Ethernet Adapter 4"));
+            Assert.Equal("Ethernet Adapter 4", error);
         }
 
         [Fact]

@@ -34,6 +34,21 @@ namespace PROSetACU.Tests
                     wizard.WizardStep2Panel.TeamNameTextbox.Text = "Team A";
                     wizard.NextButton.PerformClick();
                     Assert.True(wizard.WizardStep3Panel.Visible);
+                    // A refused priority leaves the wizard usable.
+                    wizard.WizardStep3Panel.SecondaryAdapterCombobox.SelectedItem = "Ethernet Adapter 1";
+                    wizard.NextButton.PerformClick();
+                    Assert.Contains("Priority: Primary must be set", Harness.Shown.Last());
+                    Assert.True(wizard.Enabled);
+                    // A name blanked on the way back to step 1 is checked again on the way forward.
+                    Harness.Field<Button>(wizard, "BackButton").PerformClick();
+                    wizard.WizardStep2Panel.TeamNameTextbox.Text = " ";
+                    Harness.Field<Button>(wizard, "BackButton").PerformClick();
+                    wizard.NextButton.PerformClick();
+                    wizard.NextButton.PerformClick();
+                    Assert.Equal(3, Harness.Shown.Count);
+                    Assert.True(wizard.WizardStep2Panel.Visible);
+                    wizard.WizardStep2Panel.TeamNameTextbox.Text = "Team A";
+                    wizard.NextButton.PerformClick();
                     wizard.WizardStep3Panel.PrimaryAdapterCombobox.SelectedItem = "Ethernet Adapter 2";
                     wizard.NextButton.PerformClick();
                 });
@@ -144,9 +159,11 @@ namespace PROSetACU.Tests
                 {
                     dialog.ModifyMembersCheckListView.Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Ethernet Adapter 2").Checked = true;
                     Harness.Answer(DialogResult.Yes);
-                    dialog.ApplyChanges();
+                    Harness.Field<Button>(dialog, "ApplyChangesButton").PerformClick();
+                    Harness.Pump(() => dialog.IsDisposed || !dialog.Visible);
                 });
                 Harness.Pump(() => Harness.Shown.Count == 1 && Harness.Idle(form));
+                Harness.ShownOnThisThread();
                 Assert.Equal(Harness.Value(Team(form, "Team A"), "Name"), Harness.Value(form.m_IntelNetQueryObject.GetVlans(null, null).Single(), "ParentId"));
             }
         }
@@ -160,15 +177,16 @@ namespace PROSetACU.Tests
                 Harness.MakeTeam(form, "Team A", "Ethernet Adapter 1", "Ethernet Adapter 3");
                 Harness.Select(form, "Ethernet Adapter 1");
                 Harness.OpenTeamingTab(form);
-                Combo(form, "TeamCombobox").SelectedItem = "Team B";
-                ApplyAndWait(form, () => form.MiniportTreeView.Nodes["Team B"].Nodes.Count == 2);
-                Assert.Equal(new[] { "Ethernet Adapter 3" }, Harness.Value(Team(form, "Team A"), "TeamMembers"));
+                Combo(form, "PriorityCombobox").SelectedItem = "Primary";
+                ApplyAndWait(form, () => (string)Harness.Value(Team(form, "Team A"), "PrimaryAdapter") == "Ethernet Adapter 1");
 
-                Harness.Select(form, "Team B");
+                // Moved with its role kept, the adapter takes that role on the new team.
+                Harness.Select(form, "Team A");
                 Harness.Select(form, "Ethernet Adapter 1");
                 Harness.OpenTeamingTab(form);
-                Combo(form, "PriorityCombobox").SelectedItem = "Primary";
-                ApplyAndWait(form, () => (string)Harness.Value(Team(form, "Team B"), "PrimaryAdapter") == "Ethernet Adapter 1");
+                Combo(form, "TeamCombobox").SelectedItem = "Team B";
+                ApplyAndWait(form, () => form.MiniportTreeView.Nodes["Team B"].Nodes.Count == 2 && (string)Harness.Value(Team(form, "Team B"), "PrimaryAdapter") == "Ethernet Adapter 1");
+                Assert.Equal(new[] { "Ethernet Adapter 3" }, Harness.Value(Team(form, "Team A"), "TeamMembers"));
 
                 Harness.Answer(DialogResult.Yes);
                 form.RemoveFromTeamButton.PerformClick();

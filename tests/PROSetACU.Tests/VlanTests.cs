@@ -125,6 +125,7 @@ namespace PROSetACU.Tests
                 Harness.Answer(DialogResult.Yes);
                 form.VLANs.VLANRemoveButton.PerformClick();
                 Harness.Pump(() => Stored(form).Length == 0 && form.VLANs.VLANListview.Items.Count == 0 && Harness.Idle(form));
+                Harness.ShownOnThisThread();
             }
         }
     }

@@ -49,7 +49,7 @@ namespace Intel.PROSet.CommonInterface
         ~TraceObj()
         {
             TimeSpan endTime = DateTime.Now.Subtract(m_Start);
-            Write(m_switch.TraceInfo, " [" + m_Start.ToString("HH:mm:ss.fff") + "]  EXIT " + m_FunctionName + "   Execuction Time = " + endTime.Milliseconds + "ms");
+            Write(m_switch.TraceInfo, " [" + m_Start.ToString("HH:mm:ss.fff") + "]  EXIT " + m_FunctionName + "   Execuction Time = " + (long)endTime.TotalMilliseconds + "ms");
         }
 
         // error message type

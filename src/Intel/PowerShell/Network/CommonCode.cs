@@ -448,7 +448,8 @@ namespace Intel.PowerShell.Network
 				string[] subKeyNames = parentKey.GetSubKeyNames();
 				foreach(string subKeyName in subKeyNames)
 				{
-					// Keys opened along the search path but not returned are never disposed.
+					// Keys opened along the search path are closed once searched; only the found key
+					// stays open for the caller.
 					iscsiKey = parentKey.OpenSubKey(subKeyName, bWritable);
 					if (subKeyName.Equals("Parameters", StringComparison.OrdinalIgnoreCase)) {
 						return iscsiKey;
@@ -456,7 +457,9 @@ namespace Intel.PowerShell.Network
 					
 					// OpenSubKey can return null for a key that cannot be opened, and the
 					// recursion then dereferences it.
-					iscsiKey = GetIscsiInitiatorKey(iscsiKey, bWritable);
+					RegistryKey searchedKey = iscsiKey;
+					iscsiKey = GetIscsiInitiatorKey(searchedKey, bWritable);
+					searchedKey.Close();
 					if (iscsiKey != null)
 					{
 						return iscsiKey;
@@ -484,7 +487,9 @@ namespace Intel.PowerShell.Network
 						return iscsiKey;
 					}
 					
-					iscsiKey = CheckISCSIInitiator(iscsiKey);
+					RegistryKey searchedKey = iscsiKey;
+					iscsiKey = CheckISCSIInitiator(searchedKey);
+					searchedKey.Close();
 					if (iscsiKey != null)
 					{
 						return iscsiKey;

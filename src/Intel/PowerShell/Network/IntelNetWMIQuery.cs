@@ -467,7 +467,7 @@ namespace Intel.PowerShell.Network
         /// <param name="szAdapterName">The Adapter number/Name given by the user to use to search for updates object</param>
         /// <param name="InputAdapter">The Adapter Object to update if used</param>
         /// <returns></returns>
-        public CimInstance GetAdapterObject(bool bLimitError, object adapterErrorObject, String szAdapterName = null, CimInstance InputAdapter = null)
+        public CimInstance GetAdapterObject(bool bLimitError, ref object adapterErrorObject, String szAdapterName = null, CimInstance InputAdapter = null)
         {
             CimInstance RetAdapter = null;
 
