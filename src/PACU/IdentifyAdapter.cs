@@ -103,7 +103,7 @@ namespace PACU
                 }
                 if (CommonCode.IsLowPower(m_PROSet.m_SelectedMiniport.CimInstanceProperties["DeviceID"].Value.ToString(), m_PROSet.m_IntelNetQueryObject))
                 {
-                    this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "This feature is blocked because the device is in low power mode. This may be caused by a disconnected or bad cable.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+                    PROSet.ShowMessageBox(this, "This feature is blocked because the device is in low power mode. This may be caused by a disconnected or bad cable.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
@@ -135,7 +135,7 @@ namespace PACU
             catch
             {
                 O.Error("Unable to blink indicator lights for this port");
-                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Unable to blink the indicator lights for this port.\n\nPlease try again or run adapter diagnostics.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+                PROSet.ShowMessageBox(this, "Unable to blink the indicator lights for this port.\n\nPlease try again or run adapter diagnostics.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             }
             finally

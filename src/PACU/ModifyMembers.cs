@@ -119,7 +119,7 @@ namespace PACU
             // bar and controls are restored by hand here.
             if (MatchingMemberName == false)
             {
-                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "The team member configuration could not be modified. At least one team member of the original team must remain.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+                PROSet.ShowMessageBox(this, "The team member configuration could not be modified. At least one team member of the original team must remain.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 m_PROSet.ProgressBarFinished();
                 PROSet.SetControlEnabled(this, true);
                 this.UseWaitCursor = false;
@@ -189,7 +189,7 @@ namespace PACU
             }
             catch (Exception)
             {
-                this.Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Unable to apply Team member changes to the selected Team.\n\nPlease try again.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+                PROSet.ShowMessageBox(this, "Unable to apply Team member changes to the selected Team.\n\nPlease try again.", m_PROSet.m_strSelectedMiniport + " Member Adapters", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {

@@ -2228,6 +2228,21 @@ namespace PACU
             }
         }
 
+        public delegate DialogResult ShowMessageBoxDelegate(Control owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon);
+
+        /// <summary>
+        /// Shows a message box owned by the control on the control's own thread, so a worker's
+        /// box is modal to its window.
+        /// </summary>
+        public static DialogResult ShowMessageBox(Control owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            if (owner.InvokeRequired)
+            {
+                return (DialogResult)owner.Invoke(new ShowMessageBoxDelegate(ShowMessageBox), new object[] { owner, text, caption, buttons, icon });
+            }
+            return MessageBox.Show(owner, text, caption, buttons, icon);
+        }
+
         public delegate void ControlForeColorDelegate(Control control, Color forecolor);
 
         public static void SetControlForeColor(Control control, Color forecolor)
@@ -2449,7 +2464,7 @@ namespace PACU
                 // shown, and bRebootRequired stays false.
                 if (null != StopMessage)
                 {
-                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, StopMessage.CimInstanceProperties["MessageText"].Value.ToString(), "Error Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Error); });
+                    ShowMessageBox(this, StopMessage.CimInstanceProperties["MessageText"].Value.ToString(), "Error Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     bContinue = false;
                     return;
                 }
@@ -2470,7 +2485,7 @@ namespace PACU
                         okcancel = MessageBoxButtons.YesNo;
                     }
 
-                    DialogResult dialog_result = (DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, okcancel, MessageBoxIcon.Warning)));
+                    DialogResult dialog_result = ShowMessageBox(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, okcancel, MessageBoxIcon.Warning);
 
                     if ((dialog_result == DialogResult.Cancel) || (dialog_result == DialogResult.No))
                     {
@@ -2494,7 +2509,7 @@ namespace PACU
 
                 foreach (var q in informative_instances)
                 {
-                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Warning); });
+                    ShowMessageBox(this, q.CimInstanceProperties["MessageText"].Value.ToString(), "Warning Setting " + Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }
@@ -2864,7 +2879,7 @@ namespace PACU
 
         public void CheckIfVLANsMoveToTeam(List<CimInstance> AdapterArray, string WarningMessage)
         {
-            DialogResult message_result = (DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show(this, WarningMessage, "Warning Setting VLANs", MessageBoxButtons.YesNo, MessageBoxIcon.Warning)));
+            DialogResult message_result = ShowMessageBox(this, WarningMessage, "Warning Setting VLANs", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 
             // Only "No" removes the VLANs on the given adapters. "Yes" leaves them. A query or
             // removal error goes on to the caller, which reports it and stops.

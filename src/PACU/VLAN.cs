@@ -245,7 +245,7 @@ namespace PACU
 			}
 			catch
 			{
-				Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand); });
+				PROSet.ShowMessageBox(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			finally
 			{
@@ -269,7 +269,7 @@ namespace PACU
 						try
 						{
 							m_PROSet.m_IntelNetQueryObject.GetUpdatedObject(cimInstance);
-							Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand); });
+							PROSet.ShowMessageBox(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							traceObj.Error("Error occured trying to remove VLAN" + cimInstance.CimInstanceProperties["VLANName"].Value.ToString());
 							continue;
 						}
