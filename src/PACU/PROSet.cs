@@ -2338,6 +2338,11 @@ namespace PACU
              {
                  listview.Invoke(new ClearCheckListviewDelegate(ClearCheckListview), new object[] { listview });
              }
+             else if (listview is Common.CheckListView)
+             {
+                 // Clears through the CheckListView's own collection, which resets its header box.
+                 ((Common.CheckListView)listview).Items.Clear();
+             }
              else
              {
                  listview.Items.Clear();

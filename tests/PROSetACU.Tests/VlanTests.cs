@@ -21,7 +21,7 @@ namespace PROSetACU.Tests
 
         private static string[] Rows(PROSet form)
         {
-            return form.VLANs.VLANListview.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + " " + i.SubItems[2].Text).OrderBy(r => r).ToArray();
+            return form.VLANs.VLANListview.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + " " + i.SubItems[2].Text).ToArray();
         }
 
         private static string[] Stored(PROSet form)
@@ -75,12 +75,17 @@ namespace PROSetACU.Tests
             {
                 Create(form, "10", "Again");
                 Assert.Equal("VLAN ID 10 is already in use.", Harness.Shown.Single());
-                Create(form, "20", "Backup");
+                Create(form, "20", "1.2.3");
                 Create(form, null, null, untagged: true);
                 Create(form, "30,40-41", null);
-                string[] expected = { "0 Untagged VLAN", "10 Storage", "20 Backup", "30 VLAN30", "40 VLAN40", "41 VLAN41" };
+                Create(form, "50", "1.2");
+                string[] expected = { "0 Untagged VLAN", "10 Storage", "20 1.2.3", "30 VLAN30", "40 VLAN40", "41 VLAN41", "50 1.2" };
                 Assert.Equal(expected, Rows(form));
                 Assert.Equal(expected, Stored(form));
+
+                // A click on the Name header sorts by name, dotted numbers part by part.
+                Harness.Call(form.VLANs.VLANListview, "OnColumnClick", new ColumnClickEventArgs(2));
+                Assert.Equal(new[] { "50 1.2", "20 1.2.3", "10 Storage", "0 Untagged VLAN", "30 VLAN30", "40 VLAN40", "41 VLAN41" }, Rows(form));
             }
         }
 
