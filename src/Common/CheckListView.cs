@@ -91,7 +91,7 @@ namespace Common
                 base.Sorting = value;
                 // Rebuilds the comparer from the stored sort column whenever the order changes,
                 // then resorts at once.
-                base.ListViewItemSorter = new ListViewItemComparer(nCurrentSortColumn, (System.Windows.Forms.SortOrder)Sorting);
+                base.ListViewItemSorter = new ListViewItemComparer(nCurrentSortColumn, Sorting);
                 this.Sort();
             }
         }
@@ -226,7 +226,7 @@ namespace Common
                     }
                 }
 
-                this.ListViewItemSorter = new ListViewItemComparer(e.Column, (System.Windows.Forms.SortOrder)Sorting);
+                this.ListViewItemSorter = new ListViewItemComparer(e.Column, Sorting);
                 this.Sort();
             }
         }
@@ -360,7 +360,7 @@ namespace Common
             {
                 // A new comparer takes the new column before the list is sorted.
                 nCurrentSortColumn = value;
-                this.ListViewItemSorter = new ListViewItemComparer(nCurrentSortColumn, (System.Windows.Forms.SortOrder)Sorting);
+                this.ListViewItemSorter = new ListViewItemComparer(nCurrentSortColumn, Sorting);
                 this.Sort();
             }
         }

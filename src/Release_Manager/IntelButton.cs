@@ -19,7 +19,7 @@ namespace Release_Manager
         /// Last non-empty caption, kept so it can be drawn while disabled and restored when the
         /// button is enabled again.
         /// </summary>
-        private String s;
+        private String savedCaption;
 
         public IntelButton()
         {
@@ -47,11 +47,11 @@ namespace Release_Manager
             }
             set
             {
-                // An empty or null assignment leaves s alone, so blanking the caption on disable
-                // keeps the remembered text.
+                // An empty or null assignment leaves savedCaption alone, so blanking the caption on
+                // disable keeps the remembered text.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    s = value;
+                    savedCaption = value;
                 }
                 base.Text = value;
             }
@@ -70,7 +70,7 @@ namespace Release_Manager
 
                 // Draws the remembered caption in the gray ForeColor set on disable, because
                 // base.Text is empty then and the base drawing shows nothing.
-                e.Graphics.DrawString(s, this.Font, _brush, this.ClientRectangle, _stringFormat);
+                e.Graphics.DrawString(savedCaption, this.Font, _brush, this.ClientRectangle, _stringFormat);
 
                 _stringFormat.Dispose();
                 _brush.Dispose();
@@ -89,8 +89,9 @@ namespace Release_Manager
             }
             else
             {
-                // Goes through the Text setter; a null s, when no caption was ever set, gives "".
-                this.Text = s;
+                // Goes through the Text setter; a null savedCaption, when no caption was ever set,
+                // gives "".
+                this.Text = savedCaption;
                 this.ForeColor = Color.White;
                 this.BackColor = ColorIntelBlue_Normal;
             }

@@ -48,8 +48,8 @@ namespace Intel.PROSet.CommonInterface
         /// </summary>
         ~TraceObj()
         {
-            TimeSpan endTime = DateTime.Now.Subtract(m_Start);
-            Write(m_switch.TraceInfo, " [" + m_Start.ToString("HH:mm:ss.fff") + "]  EXIT " + m_FunctionName + "   Execuction Time = " + (long)endTime.TotalMilliseconds + "ms");
+            TimeSpan elapsed = DateTime.Now.Subtract(m_Start);
+            Write(m_switch.TraceInfo, " [" + m_Start.ToString("HH:mm:ss.fff") + "]  EXIT " + m_FunctionName + "   Execuction Time = " + (long)elapsed.TotalMilliseconds + "ms");
         }
 
         // error message type

@@ -32,20 +32,20 @@ namespace Intel.PowerShell.Network
 		//For example, find the object where @name=VLanID and @value=2. 
 		public static CimInstance[] GetObjectsByPropertyNameAndValue(CimInstance[] Source, string Name, string Value)
 		{
-			List<CimInstance> ObjectProperties = new List<CimInstance>();
+			List<CimInstance> MatchingObjects = new List<CimInstance>();
 
 			foreach (CimInstance Item in Source)
 			{
 				// Throws if an item lacks the property or its value is null; the match ignores
 				// case, so "VLanID" equals "vlanid".
-				string OType = Item.CimInstanceProperties[Name].Value.ToString();
+				string PropertyValue = Item.CimInstanceProperties[Name].Value.ToString();
 				
-				if (String.Compare(OType, Value, true) == 0)
+				if (String.Compare(PropertyValue, Value, true) == 0)
 				{
-					ObjectProperties.Add(Item);
+					MatchingObjects.Add(Item);
 				}
 			}
-			return ObjectProperties.ToArray();
+			return MatchingObjects.ToArray();
 		}
 		
 		/// <summary>
@@ -54,18 +54,18 @@ namespace Intel.PowerShell.Network
 		/// </summary>
 		public static CimInstance[] Sort(CimInstance[] Source, string Property)
 		{
-			SortedList<string, CimInstance> SSL = new SortedList<string, CimInstance>();
+			SortedList<string, CimInstance> SortedItems = new SortedList<string, CimInstance>();
 
 			foreach (CimInstance item in Source)
 			{
 				string Key = item.CimInstanceProperties[Property].Value.ToString();
-				SSL.Add(Key, item);
+				SortedItems.Add(Key, item);
 			}
 			
 			// The order is ordinal-by-culture string order, not numeric: keys "10", "2", "9" come
 			// out as "10", "2", "9".
-			CimInstance[] sortedResult = new CimInstance[SSL.Keys.Count];
-			SSL.Values.CopyTo(sortedResult, 0);
+			CimInstance[] sortedResult = new CimInstance[SortedItems.Keys.Count];
+			SortedItems.Values.CopyTo(sortedResult, 0);
 			return sortedResult;
 		}
 		
@@ -236,7 +236,7 @@ namespace Intel.PowerShell.Network
 								
 								// By default the text is cut at the first blank line, keeping only
 								// the part before it.
-								int indexDonnullo = tempMessage.IndexOf("\n\n");
+								int indexCut = tempMessage.IndexOf("\n\n");
 								switch (errorCode)
 								{
 									// For these two codes the text is cut at the first "Do"
@@ -246,15 +246,15 @@ namespace Intel.PowerShell.Network
 										//APPLY_REFRESH_BINDINGS
 									case "822083808" :
 										//APPLY_VLAN_ON_VIRTUAL
-										indexDonnullo = tempMessage.IndexOf("Do");
+										indexCut = tempMessage.IndexOf("Do");
 										break;
 									default:
 										break;
 								}
 								
-								if (indexDonnullo != -1)
+								if (indexCut != -1)
 								{
-									tempMessage = tempMessage.Remove(indexDonnullo, tempMessage.Length - indexDonnullo);
+									tempMessage = tempMessage.Remove(indexCut, tempMessage.Length - indexCut);
 								}
 		
 								// Messages are joined with a single newline, with none before the

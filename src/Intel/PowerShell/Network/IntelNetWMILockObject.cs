@@ -10,7 +10,7 @@ namespace Intel.PowerShell.Network
     /// </summary>
     public class IntelNetWMILockObject 
     {
-    	private uint IntelNetLockObject;
+    	private uint ClientSetHandle;
     	private CimInstance IntelNetService;
     	
     	public IntelNetWMILockObject() {}
@@ -23,7 +23,7 @@ namespace Intel.PowerShell.Network
 			CimMethodResult result = IntelNetQueryObject.Session.InvokeMethod(IntelNetService, "beginApply", null);
 			// The handle comes back as text and is trimmed before conversion; a non-numeric value
 			// throws.
-			IntelNetLockObject = Convert.ToUInt32(result.OutParameters["ClientSetHandle"].Value.ToString().Trim());
+			ClientSetHandle = Convert.ToUInt32(result.OutParameters["ClientSetHandle"].Value.ToString().Trim());
 		}
 		
 		/// <summary>
@@ -32,34 +32,34 @@ namespace Intel.PowerShell.Network
 		/// </summary>
 		public void RemoveLock(IntelNetWMIQuery IntelNetQueryObject)
 		{
-			CimMethodParametersCollection takeParams = new CimMethodParametersCollection();
-			takeParams.Add(CimMethodParameter.Create("ClientSetHandle", IntelNetLockObject, CimFlags.In));
-			IntelNetQueryObject.InvokeMethod(IntelNetService, "Apply", takeParams, -1);
+			CimMethodParametersCollection applyParams = new CimMethodParametersCollection();
+			applyParams.Add(CimMethodParameter.Create("ClientSetHandle", ClientSetHandle, CimFlags.In));
+			IntelNetQueryObject.InvokeMethod(IntelNetService, "Apply", applyParams, -1);
 		}
 		
-		//Returns a CimOptionOptions object with the 'ClientSetId' custom flag set to the IntelNetworkLockObject
+		//Returns a CimOperationOptions object with the 'ClientSetId' custom flag set to the client set handle
 		//Can be used when creating, modifying, or deleting instances
 		public CimOperationOptions GetPutOptions()
 		{
 			CimOperationOptions options = new CimOperationOptions();
-			options.SetCustomOption("ClientSetId", IntelNetLockObject, false);
+			options.SetCustomOption("ClientSetId", ClientSetHandle, false);
 			return options;
 		}
 		
 		public CimOperationOptions GetDeleteOptions()
 		{
 			CimOperationOptions options = new CimOperationOptions();
-			options.SetCustomOption("ClientSetId", IntelNetLockObject, false);
+			options.SetCustomOption("ClientSetId", ClientSetHandle, false);
 			return options;
 		}
 		
-		//Returns a CimOptionOptions object with the 'ClientSetId' custom flag set to the IntelNetworkLockObject
+		//Returns a CimOperationOptions object with the 'ClientSetId' custom flag set to the client set handle
 		//If the context value is defined, the the flags GET_EXT_CLIENT_REQUEST, GET_EXTENSIONS, and IANet_PartialData are added and set to the appropriate values
 		//Can be used with invokemethod methods to get an instance or enumeration
 		public CimOperationOptions GetInvokeMethodOptions(int context = -1)
 		{
 			CimOperationOptions options = new CimOperationOptions();
-			options.SetCustomOption("ClientSetId", IntelNetLockObject, false);
+			options.SetCustomOption("ClientSetId", ClientSetHandle, false);
 			
 			// The extension flags are added only when a context is given; -1 means none.
 			if (context != -1)
@@ -79,7 +79,7 @@ namespace Intel.PowerShell.Network
 			CimOperationOptions options = new CimOperationOptions();
 			if (bLocked)
 			{
-				options.SetCustomOption("ClientSetId", IntelNetLockObject, false);
+				options.SetCustomOption("ClientSetId", ClientSetHandle, false);
 			}
 			// GET_EXTENSIONS and IANet_PartialData are always set here, even when context is -1.
 			options.SetCustomOption("GET_EXTENSIONS", true, false);
@@ -87,12 +87,12 @@ namespace Intel.PowerShell.Network
 			return options;
 		}
 		
-		//Returns a CimOptionOptions object with the 'ClientSetId' custom flag set to the IntelNetworkLockObject
+		//Returns a CimOperationOptions object with the 'ClientSetId' custom flag set to the client set handle
 		//Can be used when getting an instance
 		public CimOperationOptions GetObjectGetOptions()
 		{
 			CimOperationOptions options = new CimOperationOptions();
-			options.SetCustomOption("ClientSetId", IntelNetLockObject, false);
+			options.SetCustomOption("ClientSetId", ClientSetHandle, false);
 			return options;
 		}
     }

@@ -112,8 +112,7 @@ namespace Intel.PowerShell.Network
             {
                 //Open Lock then run
                 BeginLock();
-                CimMethodResult temp = this.Session.InvokeMethod(NameSpace, Class, szMethod, MethodParamInput, IntelNetLockObject.GetInvokeMethodOptions(context));
-                return temp;
+                return this.Session.InvokeMethod(NameSpace, Class, szMethod, MethodParamInput, IntelNetLockObject.GetInvokeMethodOptions(context));
             }
         }
 
@@ -126,8 +125,7 @@ namespace Intel.PowerShell.Network
             //grab the lock
             BeginLock();
             //Now run the call
-            CimMethodResult temp = this.Session.InvokeMethod(NameSpace, ClassName, szMethod, MethodParamInput, IntelNetLockObject.GetInvokeMethodOptions(context));
-            return temp;
+            return this.Session.InvokeMethod(NameSpace, ClassName, szMethod, MethodParamInput, IntelNetLockObject.GetInvokeMethodOptions(context));
 
         }
 
@@ -177,7 +175,7 @@ namespace Intel.PowerShell.Network
         /// </summary>
         public CimInstance RemoveTeamMember(CimInstance Adapter)
         {
-            CimInstance Marked = null;
+            CimInstance UpdatedTeam = null;
             CimInstance[] TeamMembers = ReferencesQuery(Adapter, "IANet_TeamedMemberAdapter");
 
             if (1 == TeamMembers.Length)
@@ -187,10 +185,10 @@ namespace Intel.PowerShell.Network
                 // GroupComponent is read from the deleted association, which is still in memory,
                 // and is then re-fetched so the caller gets the team's current state after the
                 // member left.
-                Marked = GetUpdatedObject((CimInstance)TeamMember.CimInstanceProperties["GroupComponent"].Value);
+                UpdatedTeam = GetUpdatedObject((CimInstance)TeamMember.CimInstanceProperties["GroupComponent"].Value);
                 
             }
-            return Marked;
+            return UpdatedTeam;
         }
 
         public CimInstance GetClassDefObj(String strClass)
@@ -263,8 +261,7 @@ namespace Intel.PowerShell.Network
             CimMethodParametersCollection MethParam = new CimMethodParametersCollection();
             MethParam.Add(CimMethodParameter.Create("VLANNumber", Convert.ToUInt32(VlanNumbers), CimFlags.In));
             if (VlanNames != null) MethParam.Add(CimMethodParameter.Create("Name", VlanNames, CimFlags.In));
-            CimMethodResult Temp = InvokeMethod(VlanCreator, "CreateVLAN", MethParam);
-            CimInstance CreatedVlan = (CimInstance)Temp.OutParameters["VLANpath"].Value;
+            CimInstance CreatedVlan = (CimInstance)InvokeMethod(VlanCreator, "CreateVLAN", MethParam).OutParameters["VLANpath"].Value;
             return GetUpdatedObject(CreatedVlan);
         }
 
@@ -451,8 +448,7 @@ namespace Intel.PowerShell.Network
             }
             else
             {
-                CimInstance[] Temp = GetPresentAdapters(null, null);
-                foreach (var Adapter in Temp) AdapArray.Add(Adapter);
+                foreach (var Adapter in GetPresentAdapters(null, null)) AdapArray.Add(Adapter);
                 //Default, get all adapters
             }
 
@@ -482,12 +478,12 @@ namespace Intel.PowerShell.Network
 
                 RetAdapter = CommonCode.First(GetPresentAdapters(sWhere, null));
 
-                if (false == bLimitError && null == (object)RetAdapter)
+                if (false == bLimitError && null == RetAdapter)
                 {
                     adapterErrorObject = szAdapterName;
                 }
             }
-            else if (null != (object)InputAdapter)
+            else if (null != InputAdapter)
             {
                 //check if defined correctly
                 if (false == CommonCode.ValidateClass(InputAdapter, "IANet_PhysicalEthernetAdapter"))
@@ -748,10 +744,10 @@ namespace Intel.PowerShell.Network
                                                           );
                             // Within one parent a VLAN number matches at most one VLAN, so only
                             // the first result is taken. Missing VLANs are skipped silently.
-                            CimInstance GetID = CommonCode.First(WQLSelectQuery("IANet_VLAN", sWhere));
-                            if (null != GetID)
+                            CimInstance Vlan = CommonCode.First(WQLSelectQuery("IANet_VLAN", sWhere));
+                            if (null != Vlan)
                             {
-                                VLANList.Add(GetID);
+                                VLANList.Add(Vlan);
                             }
                         }
                     }
@@ -765,9 +761,9 @@ namespace Intel.PowerShell.Network
                                                        new string[] { "=" },
                                                        null
                                                       );
-                        foreach (var GetID in WQLSelectQuery("IANet_VLAN", sWhere))
+                        foreach (var Vlan in WQLSelectQuery("IANet_VLAN", sWhere))
                         {
-                            VLANList.Add(GetID);
+                            VLANList.Add(Vlan);
                         }
                     }
                 }
@@ -793,17 +789,17 @@ namespace Intel.PowerShell.Network
                                                        new string[] { "=" },
                                                        null
                                                       );
-                        foreach (var GetID in WQLSelectQuery("IANet_VLAN", sWhere))
+                        foreach (var Vlan in WQLSelectQuery("IANet_VLAN", sWhere))
                         {
-                            VLANList.Add(GetID);
+                            VLANList.Add(Vlan);
                         }
                     }
                 }
                 else
                 {
-                    foreach (var GetID in WQLSelectQuery("IANet_VLAN"))
+                    foreach (var Vlan in WQLSelectQuery("IANet_VLAN"))
                     {
-                        VLANList.Add(GetID);
+                        VLANList.Add(Vlan);
                     }
                 }
             }
@@ -824,9 +820,9 @@ namespace Intel.PowerShell.Network
 
             CimMethodParametersCollection MethodParam = new CimMethodParametersCollection();
             MethodParam.Add(CimMethodParameter.Create("Adapters", AdapterPath, CimType.StringArray, CimFlags.In));
-            CimMethodResult Temp = InvokeMethod(CommonCode.First(AdapterList), "GetListOfAvailableTeamModes", MethodParam);
+            CimMethodResult Result = InvokeMethod(CommonCode.First(AdapterList), "GetListOfAvailableTeamModes", MethodParam);
             SortedDictionary<string, TeamMode> ModeDict = new SortedDictionary<string, TeamMode>();
-            foreach (UInt32 i in (UInt32[])Temp.OutParameters["TeamModes"].Value)
+            foreach (UInt32 i in (UInt32[])Result.OutParameters["TeamModes"].Value)
             {
                 string strModeValue = "";
                 string strApiModeValue = "";
@@ -857,8 +853,7 @@ namespace Intel.PowerShell.Network
                         strApiModeValue = "VirtualMachineLoadBalancing";
                         break;
                 }
-                TeamMode tempMode = new TeamMode(i, strApiModeValue);
-                ModeDict.Add(strModeValue, tempMode);
+                ModeDict.Add(strModeValue, new TeamMode(i, strApiModeValue));
             }
 
             return ModeDict;
@@ -1037,7 +1032,7 @@ namespace Intel.PowerShell.Network
         public void BlinkLED(CimInstance Adapter, UInt16 iSeconds)
         {
             CimMethodParametersCollection MethParam = new CimMethodParametersCollection();
-            MethParam.Add(CimMethodParameter.Create("nSeconds", (UInt16)iSeconds, CimFlags.In));
+            MethParam.Add(CimMethodParameter.Create("nSeconds", iSeconds, CimFlags.In));
             InvokeMethod(Adapter, "IdentifyAdapter", MethParam);
         }
         #endregion
@@ -1335,7 +1330,7 @@ namespace Intel.PowerShell.Network
             List<CimInstance> RetArray = new List<CimInstance>();
             foreach (var Test in DiagTests)
             {
-                if (((String)Test.CimInstanceProperties["TestCategoryId"].Value.ToString()).Equals(iTestCategory.ToString()) || iTestCategory == 10)
+                if (Test.CimInstanceProperties["TestCategoryId"].Value.ToString().Equals(iTestCategory.ToString()) || iTestCategory == 10)
                 {
                     RetArray.Add(Test);
                 }
@@ -1384,20 +1379,20 @@ namespace Intel.PowerShell.Network
 
             foreach (var AdapterSetting in AdapterSettings)
             {
-                if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("VMQ_QueueID"))
+                if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("VMQ_QueueID"))
                 {
                     VportID = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                     AdapterName = (String)AdapterSetting.CimInstanceProperties["Name"].Value;
                 }
-                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("VMQ_CPUID"))
+                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("VMQ_CPUID"))
                 {
                     CPUID = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                 }
-                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("VMQ_RxPackets"))
+                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("VMQ_RxPackets"))
                 {
                     RxPackets = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                 }
-                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("VMQ_TxPackets"))
+                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("VMQ_TxPackets"))
                 {
                     TxPackets = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                 }
@@ -1441,16 +1436,16 @@ namespace Intel.PowerShell.Network
 
             foreach (var AdapterSetting in AdapterSettings)
             {
-                if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("SRIOV_QueueID"))
+                if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("SRIOV_QueueID"))
                 {
                     VportID = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                     AdapterName = (String)AdapterSetting.CimInstanceProperties["Name"].Value;
                 }
-                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("SRIOV_RxPackets"))
+                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("SRIOV_RxPackets"))
                 {
                     RxPackets = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                 }
-                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).ToString().Equals("SRIOV_TxPackets"))
+                else if (((String)AdapterSetting.CimInstanceProperties["Caption"].Value).Equals("SRIOV_TxPackets"))
                 {
                     TxPackets = (String[])AdapterSetting.CimInstanceProperties["CurrentValues"].Value;
                 }
