@@ -2,7 +2,10 @@ using Common;
 using Intel.PROSet.CommonInterface;
 using Microsoft.Management.Infrastructure;
 using PACU.Properties;
-using System; using System.Collections.Generic; using System.Linq;using System.ComponentModel;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -184,10 +187,10 @@ namespace PACU
             PROSet.SetControlVisible(LLIPortAdd, false);
             PROSet.SetControlVisible(LLIPortRemoveButton, false);
             PROSet.ClearCheckListview(checkListView);
-            CimInstance tcpChimney = Array.Find(m_PROSet.m_AdapterSettingObjects, (CimInstance rssp) => rssp.CimInstanceProperties["RegistryKeyword"].Value.ToString() == "*MaxRssProcessors");
+            CimInstance maxRssProcessors = Array.Find(m_PROSet.m_AdapterSettingObjects, (CimInstance rssp) => rssp.CimInstanceProperties["RegistryKeyword"].Value.ToString() == "*MaxRssProcessors");
             // For *NumRssQueues and *MaxRssProcessors the choices keep their PossibleValues order;
             // every other enum list is sorted by description.
-            if (Array.Find(m_PROSet.m_AdapterSettingObjects, (CimInstance rssq) => rssq.CimInstanceProperties["RegistryKeyword"].Value.ToString() == "*NumRssQueues") != null && m_AdapterSetting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("*NumRssQueues") || tcpChimney != null && m_AdapterSetting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("*MaxRssProcessors"))
+            if (Array.Find(m_PROSet.m_AdapterSettingObjects, (CimInstance rssq) => rssq.CimInstanceProperties["RegistryKeyword"].Value.ToString() == "*NumRssQueues") != null && m_AdapterSetting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("*NumRssQueues") || maxRssProcessors != null && m_AdapterSetting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("*MaxRssProcessors"))
             {
                 AScomboBox.Sorted = false;
             }
@@ -195,8 +198,7 @@ namespace PACU
             {
                 AScomboBox.Sorted = true;
             }
-            string MclassName = m_SettingClassName;
-            string settingClass = MclassName;
+            string settingClass = m_SettingClassName;
             int i;
             switch (settingClass)
             {
@@ -396,14 +398,13 @@ namespace PACU
             string result = null;
             if (m_AdapterSetting.CimInstanceProperties["DefaultValue"].Value != null)
             {
-                string MclassName = m_SettingClassName;
-                string settingClass = MclassName;
+                string settingClass = m_SettingClassName;
                 if (!(settingClass == "IANet_AdapterSettingEnum"))
                 {
                     if (settingClass == "IANet_AdapterSettingInt")
                     {
-                        long Intdefaultstr = (long)m_AdapterSetting.CimInstanceProperties["DefaultValue"].Value;
-                        result = Intdefaultstr.ToString();
+                        long intDefault = (long)m_AdapterSetting.CimInstanceProperties["DefaultValue"].Value;
+                        result = intDefault.ToString();
                     }
                     else if (settingClass == "IANet_AdapterSettingString")
                     {
@@ -412,13 +413,13 @@ namespace PACU
                 }
                 else
                 {
-                    long Enumdefaultstr = (long)m_AdapterSetting.CimInstanceProperties["DefaultValue"].Value;
-                    long[] possval = (long[])m_AdapterSetting.CimInstanceProperties["PossibleValues"].Value;
+                    long enumDefault = (long)m_AdapterSetting.CimInstanceProperties["DefaultValue"].Value;
+                    long[] possibleValues = (long[])m_AdapterSetting.CimInstanceProperties["PossibleValues"].Value;
                     // There is no break, so if a value appears more than once, the description of
                     // the last match is used.
-                    for (int i = 0; i < possval.Length; i++)
+                    for (int i = 0; i < possibleValues.Length; i++)
                     {
-                        if (possval[i] == Enumdefaultstr)
+                        if (possibleValues[i] == enumDefault)
                         {
                             result = m_AdapterSettingDescriptionMap[i];
                         }
@@ -440,8 +441,7 @@ namespace PACU
             {
                 return;
             }
-            string MclassName = m_SettingClassName;
-            string settingClass = MclassName;
+            string settingClass = m_SettingClassName;
             if (!(settingClass == "IANet_AdapterSettingEnum"))
             {
                 if (settingClass != "IANet_AdapterSettingInt")
@@ -553,20 +553,19 @@ namespace PACU
                 return;
             }
             string DisplayName = m_AdapterSetting.CimInstanceProperties["DisplayName"].Value.ToString();
-            ModifiedSettingClass Mterator = null;
+            ModifiedSettingClass modifiedEntry = null;
             if (m_ModifiedSettingList.Count != 0)
             {
                 // Matched by DisplayName, the same key used when the editor was filled.
-                Mterator = m_ModifiedSettingList.Find((ModifiedSettingClass x) => x.OriginalSetting.CimInstanceProperties["DisplayName"].Value.ToString().Equals(DisplayName));
+                modifiedEntry = m_ModifiedSettingList.Find((ModifiedSettingClass x) => x.OriginalSetting.CimInstanceProperties["DisplayName"].Value.ToString().Equals(DisplayName));
             }
-            if (Mterator == null)
+            if (modifiedEntry == null)
             {
-                Mterator = new ModifiedSettingClass();
-                CimInstance Moriginalsetting = new CimInstance(m_AdapterSetting);
-                Mterator.OriginalSetting = Moriginalsetting;
+                modifiedEntry = new ModifiedSettingClass();
+                modifiedEntry.OriginalSetting = new CimInstance(m_AdapterSetting);
                 m_AdapterSetting.CimInstanceProperties[ValueProperty].Value = value;
-                Mterator.ModifiedSetting = m_AdapterSetting;
-                m_ModifiedSettingList.Add(Mterator);
+                modifiedEntry.ModifiedSetting = m_AdapterSetting;
+                m_ModifiedSettingList.Add(modifiedEntry);
             }
             else
             {
@@ -576,9 +575,9 @@ namespace PACU
                     case "IANet_AdapterSettingEnum":
                     case "IANet_AdapterSettingString":
                         {
-                            if (Mterator.OriginalSetting.CimInstanceProperties["RegistryValue"].Value.Equals(value))
+                            if (modifiedEntry.OriginalSetting.CimInstanceProperties["RegistryValue"].Value.Equals(value))
                             {
-                                m_ModifiedSettingList.Remove(Mterator);
+                                m_ModifiedSettingList.Remove(modifiedEntry);
                                 break;
                             }
                             validmodify = true;
@@ -588,9 +587,9 @@ namespace PACU
                         {
                             // Compared through Convert.ToInt64 because the numeric editor supplies
                             // a decimal while the stored original is a long.
-                            if ((long)Mterator.OriginalSetting.CimInstanceProperties["RegistryValue"].Value == Convert.ToInt64(value))
+                            if ((long)modifiedEntry.OriginalSetting.CimInstanceProperties["RegistryValue"].Value == Convert.ToInt64(value))
                             {
-                                m_ModifiedSettingList.Remove(Mterator);
+                                m_ModifiedSettingList.Remove(modifiedEntry);
                                 break;
                             }
                             validmodify = true;
@@ -605,7 +604,7 @@ namespace PACU
                 m_AdapterSetting.CimInstanceProperties[ValueProperty].Value = value;
                 if (validmodify)
                 {
-                    Mterator.ModifiedSetting = m_AdapterSetting;
+                    modifiedEntry.ModifiedSetting = m_AdapterSetting;
                 }
             }
             if (m_ModifiedSettingList.Count() != 0 || m_PROSet.teaming.m_bPriorityChanged || m_PROSet.teaming.m_bTeamChanged)
@@ -643,21 +642,21 @@ namespace PACU
                         case "IANet_AdapterSettingMultiString":
                             {
                                 m_PROSet.ProgressUpdate("Applying setting(s)");
-                                bool bPerformSet5 = false;
-                                bool bValidate = true;
+                                bool bSetCurrentValue = false;
+                                bool bSetRegistryValue = true;
                                 // Each setting is validated first. SetObject runs only when
                                 // ProcessErrorMessages reports success; failed settings stay
                                 // pending.
-                                result = m_PROSet.m_IntelNetQueryObject.ValidateAdapterSetting(SettingClass.ModifiedSetting, bPerformSet5, bValidate);
+                                result = m_PROSet.m_IntelNetQueryObject.ValidateAdapterSetting(SettingClass.ModifiedSetting, bSetCurrentValue, bSetRegistryValue);
                                 m_PROSet.ProcessErrorMessages(result, settingname, out bValue, out bAdapterRebootRequiredFlag);
                                 break;
                             }
                         case "IANet_AdapterSettingInt":
                             {
                                 m_PROSet.ProgressUpdate("Applying setting(s)");
-                                bool bPerformSet = false;
-                                bool bValidate2 = true;
-                                result = m_PROSet.m_IntelNetQueryObject.ValidateAdapterSetting(SettingClass.ModifiedSetting, bPerformSet, bValidate2);
+                                bool bSetCurrentValue = false;
+                                bool bSetRegistryValue = true;
+                                result = m_PROSet.m_IntelNetQueryObject.ValidateAdapterSetting(SettingClass.ModifiedSetting, bSetCurrentValue, bSetRegistryValue);
                                 m_PROSet.ProcessErrorMessages(result, settingname, out bValue, out bAdapterRebootRequiredFlag);
                                 break;
                             }
@@ -692,13 +691,13 @@ namespace PACU
             // back in place of the freshly read one, so unapplied edits survive; those instances
             // move to the end of the array.
             m_PROSet.GetAdapterSettings();
-            foreach (ModifiedSettingClass SettingClass2 in m_ModifiedSettingList)
+            foreach (ModifiedSettingClass SettingClass in m_ModifiedSettingList)
             {
-                CimInstance index = Array.Find(m_PROSet.m_AdapterSettingObjects, (CimInstance x) => x.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals(SettingClass2.OriginalSetting.CimInstanceProperties["RegistryKeyword"].Value.ToString()));
+                CimInstance adapterSetting = Array.Find(m_PROSet.m_AdapterSettingObjects, (CimInstance x) => x.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals(SettingClass.OriginalSetting.CimInstanceProperties["RegistryKeyword"].Value.ToString()));
                 List<CimInstance> tempList = m_PROSet.m_AdapterSettingObjects.ToList();
-                tempList.Remove(index);
-                index = SettingClass2.ModifiedSetting;
-                tempList.Add(index);
+                tempList.Remove(adapterSetting);
+                adapterSetting = SettingClass.ModifiedSetting;
+                tempList.Add(adapterSetting);
                 m_PROSet.m_AdapterSettingObjects = tempList.ToArray();
                 PROSet.SetControlEnabled(m_PROSet.ApplyChanges, true);
                 PROSet.SetControlEnabled(m_PROSet.DiscardChanges, true);

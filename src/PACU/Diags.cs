@@ -112,9 +112,9 @@ namespace PACU
         /// </summary>
         private void CableTestsButton_Click(object sender, EventArgs e)
         {
-            Thread ThreadName = new System.Threading.Thread(new ThreadStart(this.CableTestFunction));
-            ThreadName.SetApartmentState(System.Threading.ApartmentState.STA);
-            ThreadName.Start();
+            Thread testThread = new System.Threading.Thread(new ThreadStart(this.CableTestFunction));
+            testThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            testThread.Start();
         }
 
         private void CableTestFunction()
@@ -160,7 +160,7 @@ namespace PACU
                         // Unboxing needs ResultType to hold a boxed UInt16. Any other type, or
                         // null, throws and lands in the catch below. A value of 1 gets the OK
                         // icon; every other value gets the warning icon.
-                        if ((UInt16)TestInstance.CimInstanceProperties["ResultType"].Value == (UInt16)1)
+                        if ((UInt16)TestInstance.CimInstanceProperties["ResultType"].Value == 1)
                         {
                             // Paste does nothing while the box is read-only, so ReadOnly is lifted
                             // just for the paste and restored right after. The same pairing is
@@ -206,9 +206,9 @@ namespace PACU
 
         private void ConnectionTestsButton_Click(object sender, EventArgs e)
         {
-            Thread ThreadName = new System.Threading.Thread(new ThreadStart(this.ConnectionTestFunction));
-            ThreadName.SetApartmentState(System.Threading.ApartmentState.STA);
-            ThreadName.Start();            
+            Thread testThread = new System.Threading.Thread(new ThreadStart(this.ConnectionTestFunction));
+            testThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            testThread.Start();            
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace PACU
                     
                     foreach (CimInstance TestInstance in m_PROSet.m_IntelNetQueryObject.RunDiagnosticTest(m_PROSet.m_SelectedMiniport, instance))
                     {
-                        if ((UInt16)TestInstance.CimInstanceProperties["ResultType"].Value == (UInt16)1)
+                        if ((UInt16)TestInstance.CimInstanceProperties["ResultType"].Value == 1)
                         {
             
                             RichTextBoxReadOnly(DiagResultTextBox, false);
@@ -289,9 +289,9 @@ namespace PACU
 
         private void HWTestButton_Click(object sender, EventArgs e)
         {
-            Thread ThreadName = new System.Threading.Thread(new ThreadStart(this.HWTestFunction));
-            ThreadName.SetApartmentState(System.Threading.ApartmentState.STA);
-            ThreadName.Start();
+            Thread testThread = new System.Threading.Thread(new ThreadStart(this.HWTestFunction));
+            testThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            testThread.Start();
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace PACU
                     foreach (CimInstance TestInstance in m_PROSet.m_IntelNetQueryObject.RunDiagnosticTest(m_PROSet.m_SelectedMiniport, instance))
                     {
 
-                        if ((UInt16)TestInstance.CimInstanceProperties["ResultType"].Value == (UInt16)1)
+                        if ((UInt16)TestInstance.CimInstanceProperties["ResultType"].Value == 1)
                         {
                             RichTextBoxReadOnly(DiagResultTextBox, false);
                             RichTextBoxPasteImage(DiagResultTextBox, Resources.OK);

@@ -40,7 +40,7 @@ namespace PACU
 
         public void AdapterInfo()
         {
-            TraceObj O = new TraceObj();
+            TraceObj traceObj = new TraceObj();
             // Set main form title
             IAAdapterName.Text = m_PROSet.m_strSelectedMiniport;
 
@@ -86,7 +86,7 @@ namespace PACU
 
         private void IdentifyAdapterBlink()
         {
-            TraceObj O = new TraceObj();
+            TraceObj traceObj = new TraceObj();
             Monitor.Enter(BlinkTimer);
             try
             {
@@ -134,7 +134,7 @@ namespace PACU
             }
             catch
             {
-                O.Error("Unable to blink indicator lights for this port");
+                traceObj.Error("Unable to blink indicator lights for this port");
                 PROSet.ShowMessageBox(this, "Unable to blink the indicator lights for this port.\n\nPlease try again or run adapter diagnostics.", "Identify Adapter", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             }
@@ -175,7 +175,7 @@ namespace PACU
         /// </summary>
         private void FormIsClosed()
         {
-            TraceObj O = new TraceObj();
+            TraceObj traceObj = new TraceObj();
             
             try
             {
@@ -186,7 +186,7 @@ namespace PACU
             }
             catch
             {
-                O.Error("Blink LED failed to stop blinking");
+                traceObj.Error("Blink LED failed to stop blinking");
             }
             finally
             {

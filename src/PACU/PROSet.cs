@@ -61,8 +61,8 @@ namespace PACU
 
             // Populate adapter list, select first item, once the window exists: the worker's
             // Invoke helpers need the form's handle.
-            Thread myThread = new Thread(PopulateAdapterList);
-            this.Load += delegate { CreateHandles(this); myThread.Start(); };
+            Thread populateAdapterList = new Thread(PopulateAdapterList);
+            this.Load += delegate { CreateHandles(this); populateAdapterList.Start(); };
         }
 
         /// <summary>
@@ -2724,7 +2724,7 @@ namespace PACU
 
         public bool RemoveWarningMessage(CimMethodResult MethodResult, UInt32 WarningMessage)
         {
-            bool bTeamDeleted = false;
+            bool bWarningRemoved = false;
 
             Object WarningMessagesValue = MethodResult.OutParameters["WarningMessages"].Value;
 
@@ -2742,7 +2742,7 @@ namespace PACU
                     // WarningMessages leaves the result unchanged and returns false.
                     if (((UInt32)Warning.CimInstanceProperties["ErrorCode"].Value).Equals(WarningMessage))
                     {
-                        bTeamDeleted = true;
+                        bWarningRemoved = true;
                     }
                     else
                     {
@@ -2755,7 +2755,7 @@ namespace PACU
                 MethodResult.OutParameters["WarningMessages"].Value = spliced_warnings.ToArray();
             }
 
-            return bTeamDeleted;
+            return bWarningRemoved;
         }
 
         /// <summary>
