@@ -130,7 +130,7 @@ namespace PACU
             {
                 // Validation sees the whole checked set before any removal or addition is made.
                 Microsoft.Management.Infrastructure.CimMethodResult result = m_PROSet.m_IntelNetQueryObject.ValidateModifyTeamMembers(m_PROSet.m_SelectedMiniport, addMembers.ToArray());
-                string warningMessage = m_PROSet.RemoveAndGetWarningMessage(result, 855638173u);
+                string warningMessage = m_PROSet.RemoveAndGetWarningMessage(result, Teaming.WarningVlansAssignedToAdapter);
                 bool success = false;
                 m_PROSet.ProcessErrorMessages(result, "Team Members", out success, out ErrorsOccurred);
                 // Returning here still runs the finally. FormClosed is false there, so the

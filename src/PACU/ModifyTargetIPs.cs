@@ -89,15 +89,15 @@ namespace PACU
             Microsoft.Management.Infrastructure.CimInstance ConnMonClientsDisabledSetting = Array.Find(m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClientsDisabled"));
 
             // Split the IP addresses into checked (ModifiedIPs) and unchecked (DisabledIPs) lists
-            foreach (var listitem in TargetIPAddressCheckListView.Items)
+            foreach (ListViewItem listitem in TargetIPAddressCheckListView.Items)
             {
-                if (((ListViewItem)listitem).Checked == true)
+                if (listitem.Checked == true)
                 {
-                    ModifiedIPs.Add(((ListViewItem)listitem).SubItems[1].Text);
+                    ModifiedIPs.Add(listitem.SubItems[1].Text);
                 }
                 else
                 {
-                    DisabledIPs.Add(((ListViewItem)listitem).SubItems[1].Text);
+                    DisabledIPs.Add(listitem.SubItems[1].Text);
                 }
             }
 

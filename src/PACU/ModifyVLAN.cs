@@ -81,7 +81,7 @@ namespace PACU
 		{
 			TraceObj traceObj = new TraceObj();
 			bool bNeedReboot = false;
-			bool b = false;
+			bool bSucceeded = false;
 
 			// Returns before any control is disabled, so there is nothing to restore.
 			if (!(bool)m_PROSet.MiniportTreeView.SelectedNode.Tag && m_PROSet.RecoveryModeCheck(m_PROSet.m_SelectedMiniport))
@@ -181,7 +181,7 @@ namespace PACU
 				PROSet.SetControlEnabled(m_vlanPanel.VLANModifyButton, false);
 				PROSet.SetControlEnabled(m_vlanPanel.VLANRemoveButton, false);
 				// Marks success so the finally block leaves the closed form's controls disabled.
-				b = true;
+				bSucceeded = true;
 				// Mono does not close a disabled form.
 				PROSet.SetControlEnabled(this, true);
 				// Closed on the dialog's own thread, as this runs on a worker.
@@ -204,7 +204,7 @@ namespace PACU
 				m_PROSet.m_IntelNetQueryObject.CleanUp();
 				m_PROSet.ProgressBarFinished();
 
-				if (!b)
+				if (!bSucceeded)
 				{
 					PROSet.SetControlEnabled(this, true);
 					this.Cursor = Cursors.Default;

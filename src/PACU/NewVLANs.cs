@@ -157,16 +157,16 @@ namespace PACU
 
                 
 
-                foreach (CimInstance creatNewVLAN in vList)
+                foreach (CimInstance createdVLAN in vList)
                 {
                     m_PROSet.ProgressBarRunning();
                     ListViewItem newItem = new ListViewItem(new[] { "",
-                                                    creatNewVLAN.CimInstanceProperties["VLANID"].Value.ToString(), 
-                                                    creatNewVLAN.CimInstanceProperties["VLANName"].Value.ToString(), 
-                                                    creatNewVLAN.CimInstanceProperties["DeviceStatusString"].Value.ToString() 
+                                                    createdVLAN.CimInstanceProperties["VLANID"].Value.ToString(), 
+                                                    createdVLAN.CimInstanceProperties["VLANName"].Value.ToString(), 
+                                                    createdVLAN.CimInstanceProperties["DeviceStatusString"].Value.ToString() 
                     });
                     // Rows are named by VLAN ID, so the list can be looked up by ID.
-                    newItem.Name = creatNewVLAN.CimInstanceProperties["VLANID"].Value.ToString();
+                    newItem.Name = createdVLAN.CimInstanceProperties["VLANID"].Value.ToString();
                     PROSet.CheckListViewAddItems(vlanPanel.VLANListview, newItem);
                 }
                 // Set before Close so the finally block does not re-enable controls on a closed

@@ -63,12 +63,12 @@ namespace PACU
                 // does not show it now.
                 VLANsWarningMsg = m_PROSet.RemoveAndGetWarningMessage( result, (UInt32)IPROSCOMMON_MESSAGES.WARNING_VLANS_PRESENT );
 
-                bool removeAton = false;
+                bool bMembersValid = false;
                 // The first out value says whether the members are valid.
-                m_PROSet.ProcessErrorMessages(result, "New Team Wizard", out removeAton, out needReboot);
+                m_PROSet.ProcessErrorMessages(result, "New Team Wizard", out bMembersValid, out needReboot);
 
 
-                if ( !removeAton )
+                if ( !bMembersValid )
                 {
                     valid = false;
                 }

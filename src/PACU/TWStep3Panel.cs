@@ -115,8 +115,8 @@ namespace PACU
                 {
                     // List.Find returns null when no adapter's OriginalDisplayName equals the
                     // text, so either side can reach the validate call as null.
-                    CimInstance Primary = m_PROSet.m_AdapterObjects.Find(x => ((object)x.CimInstanceProperties["OriginalDisplayName"].Value).ToString().Equals(PrimaryAdapterComboboxString));
-                    CimInstance Secondary = m_PROSet.m_AdapterObjects.Find(x => ((object)x.CimInstanceProperties["OriginalDisplayName"].Value).ToString().Equals(SecondaryAdapterComboboxString));
+                    CimInstance Primary = m_PROSet.m_AdapterObjects.Find(x => x.CimInstanceProperties["OriginalDisplayName"].Value.ToString().Equals(PrimaryAdapterComboboxString));
+                    CimInstance Secondary = m_PROSet.m_AdapterObjects.Find(x => x.CimInstanceProperties["OriginalDisplayName"].Value.ToString().Equals(SecondaryAdapterComboboxString));
 
                     if (Primary != null)
                     {

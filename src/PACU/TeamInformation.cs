@@ -546,9 +546,9 @@ namespace PACU
 		/// <summary>
 		/// Event for when text in the team name textbox is changed
 		/// </summary>
-		/// <param name="send">sender</param>
+		/// <param name="sender">sender</param>
 		/// <param name="e">event</param>
-		private void TeamNameTextbox_TextChanged(object send, EventArgs e)
+		private void TeamNameTextbox_TextChanged(object sender, EventArgs e)
 		{
 			UpdateApplyDiscardState();
 		}
@@ -556,9 +556,9 @@ namespace PACU
 		/// <summary>
 		/// Event for when the primary adapter is changed
 		/// </summary>
-		/// <param name="send">sender</param>
+		/// <param name="sender">sender</param>
 		/// <param name="e">event</param>
-		private void PrimaryAdapterCombobox_SelectedIndexChanged(object send, EventArgs e)
+		private void PrimaryAdapterCombobox_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// One adapter cannot be both primary and secondary. Picking the same entry here clears
 			// the other combo to "None Selected", which raises that combo's handler once.
@@ -576,9 +576,9 @@ namespace PACU
 		/// <summary>
 		/// Event for when the secondary adapter is changed
 		/// </summary>
-		/// <param name="send">sender</param>
+		/// <param name="sender">sender</param>
 		/// <param name="e">event</param>
-		private void SecondaryAdapterCombobox_SelectedIndexChanged(object send, EventArgs e)
+		private void SecondaryAdapterCombobox_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			UpdateApplyDiscardState();
 
@@ -710,9 +710,9 @@ namespace PACU
 		{
 			// "NotSet" maps to "None Selected" and the cache is reset to the applied values, so a
 			// repeated Apply with no new edits is skipped.
-			CimKeyedCollection<CimProperty> tempProperties = Team.CimInstanceProperties;
-			string strCurrentPrimary = tempProperties["PrimaryAdapter"].Value.ToString();
-			string strCurrentSecondary = tempProperties["SecondaryAdapter"].Value.ToString();
+			CimKeyedCollection<CimProperty> teamProperties = Team.CimInstanceProperties;
+			string strCurrentPrimary = teamProperties["PrimaryAdapter"].Value.ToString();
+			string strCurrentSecondary = teamProperties["SecondaryAdapter"].Value.ToString();
 
 			if (strCurrentPrimary.Equals("NotSet"))
 			{
@@ -738,7 +738,7 @@ namespace PACU
 		/// <summary>
 		/// Enables/Disables the appply and discard buttons
 		/// </summary>
-		private void TeamTypeCombobox_SelectedIndexChanged(object send, EventArgs e)
+		private void TeamTypeCombobox_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			UpdateApplyDiscardState();
 		}

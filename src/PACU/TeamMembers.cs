@@ -146,10 +146,10 @@ namespace PACU
             // it can be looked up by key.
             for (int i = 0; i < m_strChildNodesList.Count; i++)
             {
-                ListViewItem temp = new ListViewItem(new string[] { "", m_strChildNodesList[i] });
-                temp.Name = m_strChildNodesList[i];
-                temp.Checked = true;
-                PROSet.CheckListViewAddItems(modifyMembers.ModifyMembersCheckListView, temp);
+                ListViewItem memberItem = new ListViewItem(new string[] { "", m_strChildNodesList[i] });
+                memberItem.Name = m_strChildNodesList[i];
+                memberItem.Checked = true;
+                PROSet.CheckListViewAddItems(modifyMembers.ModifyMembersCheckListView, memberItem);
             }
 
             for (int i = 0; i < m_PROSet.m_AdapterObjects.Count; i++)

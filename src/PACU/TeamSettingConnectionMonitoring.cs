@@ -82,10 +82,10 @@ namespace PACU
 
             // Active targets from ConnMonClients are listed checked. Disabled ones from
             // ConnMonClientsDisabled follow, unchecked.
-            string[] cmanameValues = (string[])Array.Find( m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClients")).CimInstanceProperties["RegistryValue"].Value;
-            for (int i = 0; i < cmanameValues.Length; i++)
+            string[] clientIPs = (string[])Array.Find( m_TeamSettings.m_TeamSettings, setting => setting.CimInstanceProperties["RegistryKeyword"].Value.ToString().Equals("ConnMonClients")).CimInstanceProperties["RegistryValue"].Value;
+            for (int i = 0; i < clientIPs.Length; i++)
             {
-                PROSet.CheckListViewAddItems(modifyTargetIP.TargetIPAddressCheckListView, new ListViewItem(new string[] { "", cmanameValues[i], "" }));
+                PROSet.CheckListViewAddItems(modifyTargetIP.TargetIPAddressCheckListView, new ListViewItem(new string[] { "", clientIPs[i], "" }));
                 // Items[i] is taken to be the row just added, which relies on the new dialog's
                 // list starting empty and being filled in order.
                 modifyTargetIP.TargetIPAddressCheckListView.Items[i].Checked = true;

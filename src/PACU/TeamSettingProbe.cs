@@ -44,29 +44,29 @@ namespace PACU
       
       // Expects a setting with keyword ProbePacketType; Array.Find returns null otherwise and the
       // next lines throw.
-      CimInstance Setting = Array.Find(m_TeamSettings.m_TeamSettings, setting => ((setting.CimInstanceProperties["RegistryKeyword"].Value).ToString().Equals("ProbePacketType")));
+      CimInstance ProbePacketTypeSetting = Array.Find(m_TeamSettings.m_TeamSettings, setting => ((setting.CimInstanceProperties["RegistryKeyword"].Value).ToString().Equals("ProbePacketType")));
 
       // Captured only once, so it stays the first loaded value rather than the previous pick.
       if (m_strProbePacketTypeInitialValue == null)
-        m_strProbePacketTypeInitialValue = (Setting.CimInstanceProperties["RegistryValue"].Value).ToString();
-      CimInstance Setting2 = m_TeamSettings.m_SelectedTeamSetting;
+        m_strProbePacketTypeInitialValue = (ProbePacketTypeSetting.CimInstanceProperties["RegistryValue"].Value).ToString();
+      CimInstance SelectedSetting = m_TeamSettings.m_SelectedTeamSetting;
 
       // Parallel arrays: description i names value i, and the same holds for the ProbePacketType
       // pair below.
-      String[] DescriptionMap = (string[])Setting2.CimInstanceProperties["DescriptionMap"].Value;
-      long[] PossibleValues = (long[])Setting2.CimInstanceProperties["PossibleValues"].Value;
+      String[] DescriptionMap = (string[])SelectedSetting.CimInstanceProperties["DescriptionMap"].Value;
+      long[] PossibleValues = (long[])SelectedSetting.CimInstanceProperties["PossibleValues"].Value;
 
-      long[] PossibleValues2 = (long[])Setting.CimInstanceProperties["PossibleValues"].Value;
-      String[] DescriptionMap2 = (string[])Setting.CimInstanceProperties["DescriptionMap"].Value;
+      long[] ProbePacketTypeValues = (long[])ProbePacketTypeSetting.CimInstanceProperties["PossibleValues"].Value;
+      String[] ProbePacketTypeDescriptions = (string[])ProbePacketTypeSetting.CimInstanceProperties["DescriptionMap"].Value;
 
       for (int count = 0; count < DescriptionMap.Length; count++)
       {
         if ((strModifiedValue != null) && (!(strModifiedValue.Equals(DescriptionMap[count]))) && (strValue.Equals(DescriptionMap[count])))
         {
-          m_TeamSettings.UpdateModifiedSettingList("RegistryValue", PossibleValues[count], Setting2);
+          m_TeamSettings.UpdateModifiedSettingList("RegistryValue", PossibleValues[count], SelectedSetting);
           // Picking an entry of the selected team setting's map resets ProbePacketType to its
           // first loaded value.
-          m_TeamSettings.UpdateModifiedSettingList("RegistryValue", m_strProbePacketTypeInitialValue, Setting);
+          m_TeamSettings.UpdateModifiedSettingList("RegistryValue", m_strProbePacketTypeInitialValue, ProbePacketTypeSetting);
           break;
         }
         else if ((strModifiedValue != null) && (strModifiedValue.Equals(DescriptionMap[count])) && (!strValue.Equals(DescriptionMap[count])))
@@ -75,16 +75,16 @@ namespace PACU
           for (int count2 = 0; count2 < PossibleValues.Length; count2++)
           {
             if (PossibleValues[count2].Equals(1))
-              m_TeamSettings.UpdateModifiedSettingList("RegistryValue", PossibleValues[count2], Setting2);
+              m_TeamSettings.UpdateModifiedSettingList("RegistryValue", PossibleValues[count2], SelectedSetting);
           }
 
           // Leaving that entry: if no description matches the new text, no ProbePacketType edit is
           // recorded.
-          for (int count2 = 0; count2 < PossibleValues2.Length; count2++)
+          for (int count2 = 0; count2 < ProbePacketTypeValues.Length; count2++)
           {
-            if (DescriptionMap2[count2].Equals(strValue))
+            if (ProbePacketTypeDescriptions[count2].Equals(strValue))
             {
-              m_TeamSettings.UpdateModifiedSettingList("RegistryValue", PossibleValues2[count2], Setting);
+              m_TeamSettings.UpdateModifiedSettingList("RegistryValue", ProbePacketTypeValues[count2], ProbePacketTypeSetting);
               break;
             }
           }
@@ -93,11 +93,11 @@ namespace PACU
         // Only once no entry of the map matched: a switch between two ProbePacketType entries.
         else if (strModifiedValue != null && count == DescriptionMap.Length - 1)
         {
-          for (int count2 = 0; count2 < PossibleValues2.Length; count2++)
+          for (int count2 = 0; count2 < ProbePacketTypeValues.Length; count2++)
           {
-            if (DescriptionMap2[count2].Equals(strValue))
+            if (ProbePacketTypeDescriptions[count2].Equals(strValue))
             {
-              m_TeamSettings.UpdateModifiedSettingList("RegistryValue", PossibleValues2[count2], Setting);
+              m_TeamSettings.UpdateModifiedSettingList("RegistryValue", ProbePacketTypeValues[count2], ProbePacketTypeSetting);
               break;
             }
           }

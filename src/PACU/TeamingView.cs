@@ -23,7 +23,7 @@ namespace PACU
         /// These status codes are removed from validation results before ProcessErrorMessages
         /// handles them.
         /// </summary>
-        private const uint WarningVlansAssignedToAdapter = 855638173u;
+        internal const uint WarningVlansAssignedToAdapter = 855638173u;
         private const uint WarningVlansMoving = 822083589u;
         private const uint WarningAddingMemberWithVlans = 822083601u;
         /// <summary>

@@ -109,14 +109,14 @@ namespace PACU
 
 		public void VLANInformationPopulation()
 		{
-			bool flag = false;
+			bool bShowWarning = false;
 			// The team-member warning needs a false node Tag and bit 0 of ExtendedStatus set; for
 			// example, 5 (binary 101) qualifies and 4 does not.
 			if (!(bool)m_PROSet.MiniportTreeView.SelectedNode.Tag && (((ulong)m_PROSet.m_SelectedMiniport.CimInstanceProperties["ExtendedStatus"].Value & 1L) == 1))
 			{
-				flag = true;
+				bShowWarning = true;
 			}
-			if (flag)
+			if (bShowWarning)
 			{
 				PROSet.SetControlVisible(VLANBodyPanel, visible: false);
 				VLANWarningImage.Image = SystemIcons.Warning.ToBitmap();
@@ -148,11 +148,11 @@ namespace PACU
 			{
 				m_VlanList = m_PROSet.m_IntelNetQueryObject.GetVlans(m_AdapterArray, null);
 				// Rows are ordered by VLANNumber but are labelled and keyed by VLANID.
-				IOrderedEnumerable<CimInstance> orderedEnumerable = from ID in m_VlanList
-					orderby ID.CimInstanceProperties["VLANNumber"].Value
-					select ID;
+				IOrderedEnumerable<CimInstance> sortedVlans = from vlan in m_VlanList
+					orderby vlan.CimInstanceProperties["VLANNumber"].Value
+					select vlan;
 				PROSet.SetControlVisible(LoadingVLANInfoLabel, visible: false);
-				foreach (CimInstance item in orderedEnumerable)
+				foreach (CimInstance item in sortedVlans)
 				{
 					// The first cell stays empty because column 0 holds only the checkbox.
 					ListViewItem listViewItem = new ListViewItem(new string[4]
@@ -205,18 +205,16 @@ namespace PACU
 			ListViewItem[] checkedItems = null;
 			Invoke((MethodInvoker)delegate
 			{
-				VLANListview.CheckedItems.ContainsKey("0");
 				checkedItems = VLANListview.CheckedItems.Cast<ListViewItem>().ToArray();
 			});
 			if ((DialogResult)Invoke(new Func<DialogResult>(() => MessageBox.Show("You marked " + checkedItems.Length + " VLAN(s) for removal.\n\nDo you want to continue?", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation))) == DialogResult.No)
 			{
 				return;
 			}
-			m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals("0"));
 			m_PROSet.ProgressBarStart(checkedItems.Length);
 			m_PROSet.ProgressUpdate("Removing VLAN(s)");
 			List<string> RemoveVlanList = new List<string>();
-			CimInstance cimInstance = null;
+			CimInstance vlanInstance = null;
 			string VLANID = null;
 			bool proceed = false;
 			try
@@ -228,15 +226,15 @@ namespace PACU
 				// Validation is called on the instance of the first checked VLAN but gets every
 				// checked ID. With nothing checked, RemoveVlanList[0] throws and the catch shows
 				// the failure message.
-				cimInstance = m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(RemoveVlanList[0]));
-				CimMethodResult cimMethodResult = m_PROSet.m_IntelNetQueryObject.ValidateRemoveVLANs(cimInstance, RemoveVlanList.ToArray());
-				bool flag = false;
-				m_PROSet.ProcessErrorMessages(cimMethodResult, "VLANs", out var responseToMessage, out flag);
+				vlanInstance = m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(RemoveVlanList[0]));
+				CimMethodResult validationResult = m_PROSet.m_IntelNetQueryObject.ValidateRemoveVLANs(vlanInstance, RemoveVlanList.ToArray());
+				bool bRestartRequired = false;
+				m_PROSet.ProcessErrorMessages(validationResult, "VLANs", out var responseToMessage, out bRestartRequired);
 				// Nothing is removed unless the user accepted the validation messages. A restart
 				// request from validation triggers RestartMachine before any RemoveObject call.
 				if (responseToMessage)
 				{
-					if (flag)
+					if (bRestartRequired)
 					{
 						Intel.PowerShell.Network.CommonCode.RestartMachine();
 					}
@@ -253,13 +251,13 @@ namespace PACU
 			}
 			if (proceed)
 			{
-				foreach (ListViewItem checkedItem2 in checkedItems)
+				foreach (ListViewItem checkedItem in checkedItems)
 				{
-					VLANID = checkedItem2.SubItems[1].Text;
-					cimInstance = m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(VLANID));
+					VLANID = checkedItem.SubItems[1].Text;
+					vlanInstance = m_VlanList.Find((CimInstance x) => x.CimInstanceProperties["VLANID"].Value.ToString().Equals(VLANID));
 					try
 					{
-						m_PROSet.m_IntelNetQueryObject.RemoveObject(cimInstance);
+						m_PROSet.m_IntelNetQueryObject.RemoveObject(vlanInstance);
 					}
 					catch
 					{
@@ -268,9 +266,9 @@ namespace PACU
 						// row and list entry are dropped below.
 						try
 						{
-							m_PROSet.m_IntelNetQueryObject.GetUpdatedObject(cimInstance);
+							m_PROSet.m_IntelNetQueryObject.GetUpdatedObject(vlanInstance);
 							PROSet.ShowMessageBox(this, "Failed to remove VLAN(s).\n\nPlease try again.", "Intel® PROSet Adapter Configuration Utility", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-							traceObj.Error("Error occured trying to remove VLAN" + cimInstance.CimInstanceProperties["VLANName"].Value.ToString());
+							traceObj.Error("Error occured trying to remove VLAN" + vlanInstance.CimInstanceProperties["VLANName"].Value.ToString());
 							continue;
 						}
 						catch
@@ -285,8 +283,8 @@ namespace PACU
 						m_PROSet.m_IntelNetQueryObject.CleanUp();
 						m_PROSet.ProgressBarRunning();
 					}
-					CheckListViewRemoveItem(VLANListview, checkedItem2);
-					m_VlanList.Remove(cimInstance);
+					CheckListViewRemoveItem(VLANListview, checkedItem);
+					m_VlanList.Remove(vlanInstance);
 				}
 			}
 			// The list is always reloaded afterwards, so the rows shown match the query even after
